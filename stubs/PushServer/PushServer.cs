@@ -1,6 +1,7 @@
 // Stand-in for the PrineLor push service, which cannot be had here. It delivers nothing and stores
 // nothing beyond the list of requests it received: it checks the app secret, decodes the request,
-// and answers with JSON computed from what it received.
+// and answers with JSON computed from what it received: a message id for a message, the received
+// parameters for a feedback, EMQ, statistics or geo-fencing request.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -59,6 +60,9 @@ namespace PushServerStandIn
             { "/v3/schedule_job/delete", "jobkey" },
             { "/v2/schedule_job/exist", "job_id" },
         };
+
+        /// <summary>The feedback, EMQ, statistics and geo-fencing paths, answered with what they received.</summary>
+        private static readonly string[] ReportPrefixes = { "/v1/feedback/", "/v1/emq/", "/v1/stats/", "/v1/geo_fencing/", "/v1/app/geo_fencing/" };
 
         private static readonly JsonSerializerOptions JsonOptions = new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
 
@@ -176,6 +180,12 @@ namespace PushServerStandIn
         private int Answer(ReceivedRequest request, out object answer)
         {
             string traceId = Guid.NewGuid().ToString("N");
+            if (ReportPrefixes.Any(prefix => request.Path.StartsWith(prefix, StringComparison.Ordinal)))
+            {
+                Dictionary<string, object> data = request.Parameters.ToDictionary(p => p.Key, p => p.Value.Count == 1 ? (object)p.Value[0] : p.Value);
+                answer = new Dictionary<string, object> { { "result", "ok" }, { "code", 0 }, { "data", data } };
+                return 200;
+            }
             if (!TargetParameters.TryGetValue(request.Path, out string target))
             {
                 answer = new Dictionary<string, object> { { "result", "error" }, { "reason", "No such path: " + request.Path } };
