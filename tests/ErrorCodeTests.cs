@@ -25,5 +25,36 @@ namespace Prinelor.Tests
 
             Assert.Equal("成功,0,成功", ErrorCode.Success.getFullDescription());
         }
+
+        private static com.bratelix.prinelor.server.Result FromJson(string json)
+        {
+            org.json.simple.JSONObject answer = (org.json.simple.JSONObject)new org.json.simple.parser.JSONParser().parse(json);
+            return new com.bratelix.prinelor.server.Result.Builder().fromJson(answer);
+        }
+
+        [Fact]
+        public void ResultsRegisterCodesTheServiceAnswersWith()
+        {
+            Assert.Null(ErrorCode.valueOf(54321));
+
+            com.bratelix.prinelor.server.Result unknown = FromJson("{\"result\":\"error\",\"code\":54321,\"description\":\"新的错误\",\"reason\":\"why\",\"trace_id\":\"t1\"}");
+            com.bratelix.prinelor.server.Result known = FromJson("{\"result\":\"error\",\"code\":10017,\"description\":\"other text\"}");
+
+            Assert.Same(ErrorCode.valueOf(54321), unknown.getErrorCode());
+            Assert.Equal("新的错误", unknown.getErrorCode().getDescription());
+            Assert.Equal("why", unknown.getReason());
+            Assert.Equal("t1", unknown.getTraceId());
+            Assert.Same(ErrorCode.InvalidParameterValue, known.getErrorCode());
+            Assert.Equal("参数值非法", known.getErrorCode().getDescription());
+            Assert.Contains(unknown.getErrorCode(), System.Linq.Enumerable.Cast<ErrorCode>(Iterate(ErrorCode.getAllErrorCodes())));
+        }
+
+        private static System.Collections.Generic.IEnumerable<object> Iterate(java.util.Collection collection)
+        {
+            for (java.util.Iterator it = collection.iterator(); it.hasNext();)
+            {
+                yield return it.next();
+            }
+        }
     }
 }

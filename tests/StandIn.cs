@@ -28,6 +28,7 @@ namespace Prinelor.Tests
             Constants.sandbox = false;
             Constants.INCLUDE_LAST_METRICS = true;
             Server.FailNext(0);
+            Server.HostList = null;
             Server.ClearRequests();
             return Server;
         }

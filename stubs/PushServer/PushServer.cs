@@ -1,7 +1,8 @@
 // Stand-in for the PrineLor push service, which cannot be had here. It delivers nothing and stores
 // nothing beyond the list of requests it received: it checks the app secret, decodes the request,
 // and answers with JSON computed from what it received: a message id for a message, the received
-// parameters for a feedback, EMQ, statistics or geo-fencing request.
+// parameters for a feedback, EMQ, statistics or geo-fencing request. It can be told to answer
+// with 503, and a host list to hand out in the X-PUSH-HOST-LIST header.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -108,6 +109,9 @@ namespace PushServerStandIn
             Interlocked.Exchange(ref failuresLeft, count);
         }
 
+        /// <summary>When set, every answer carries it in the X-PUSH-HOST-LIST header.</summary>
+        public string HostList { get; set; }
+
         public void Dispose()
         {
             listener.Close();
@@ -171,6 +175,10 @@ namespace PushServerStandIn
             request.Answer = JsonSerializer.Serialize(answer, JsonOptions);
             byte[] bytes = Encoding.UTF8.GetBytes(request.Answer);
             context.Response.StatusCode = status;
+            if (HostList != null)
+            {
+                context.Response.Headers["X-PUSH-HOST-LIST"] = HostList;
+            }
             context.Response.ContentType = "application/json; charset=UTF-8";
             context.Response.ContentLength64 = bytes.Length;
             context.Response.OutputStream.Write(bytes, 0, bytes.Length);

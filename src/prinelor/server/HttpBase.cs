@@ -173,14 +173,7 @@ namespace com.bratelix.prinelor.server
 		/// </summary>
 		protected internal virtual java.net.HttpURLConnection doPost(Constants.RequestPath path, string body)
 		{
-			java.net.HttpURLConnection conn = openConnection(path, "");
-			conn.setRequestMethod("POST");
-			conn.setRequestProperty("Content-Type", "application/x-www-form-urlencoded; charset=" + UTF8);
-			prepareConnection(conn);
-			java.io.OutputStream output = conn.getOutputStream();
-			output.write(global::System.Text.Encoding.UTF8.GetBytes(body));
-			output.close();
-			return conn;
+			return request(path, "", body);
 		}
 
 		/// <summary>
@@ -188,24 +181,55 @@ namespace com.bratelix.prinelor.server
 		/// </summary>
 		protected internal virtual java.net.HttpURLConnection doGet(Constants.RequestPath path, string query)
 		{
-			java.net.HttpURLConnection conn = openConnection(path, query);
-			conn.setRequestMethod("GET");
-			prepareConnection(conn);
-			return conn;
+			return request(path, query, null);
 		}
 
-		private java.net.HttpURLConnection openConnection(Constants.RequestPath path, string query)
+		/// <summary>
+		/// Makes the request, a GET when body is null. The chosen server loses priority when the
+		/// request fails with an IOException and gains it when an answer comes; with
+		/// autoSwitchHost on, the host list in the answer's X-PUSH-HOST-LIST header is handed to
+		/// ServerSwitch when its list is due for a refresh.
+		/// </summary>
+		private java.net.HttpURLConnection request(Constants.RequestPath path, string query, string body)
 		{
 			ServerSwitch.Server server = ServerSwitch.getInstance().selectServer(path, region, useAppSecretKey);
-			string url = ServerSwitch.buildFullRequestURL(server, path);
-			if (!XMStringUtils.isEmpty(query))
+			try
 			{
-				url = url + "?" + query;
+				string url = ServerSwitch.buildFullRequestURL(server, path);
+				if (!XMStringUtils.isEmpty(query))
+				{
+					url = url + "?" + query;
+				}
+				java.net.URL target = new java.net.URL(url);
+				remoteHost = server.getHost();
+				remoteIp = java.net.InetAddress.getByName(target.getHost()).getHostAddress();
+				java.net.HttpURLConnection conn = (java.net.HttpURLConnection)target.openConnection();
+				conn.setRequestMethod(body == null ? "GET" : "POST");
+				if (body != null)
+				{
+					conn.setRequestProperty("Content-Type", "application/x-www-form-urlencoded; charset=" + UTF8);
+				}
+				prepareConnection(conn);
+				if (body != null)
+				{
+					java.io.OutputStream output = conn.getOutputStream();
+					output.write(global::System.Text.Encoding.UTF8.GetBytes(body));
+					output.close();
+				}
+				conn.getResponseCode();
+				server.incrPriority();
+				string hostList = conn.getHeaderField("X-PUSH-HOST-LIST");
+				if (hostList != null && Constants.autoSwitchHost && ServerSwitch.getInstance().needRefreshHostList())
+				{
+					ServerSwitch.getInstance().initialize(hostList);
+				}
+				return conn;
 			}
-			java.net.URL target = new java.net.URL(url);
-			remoteHost = server.getHost();
-			remoteIp = java.net.InetAddress.getByName(target.getHost()).getHostAddress();
-			return (java.net.HttpURLConnection)target.openConnection();
+			catch (java.io.IOException)
+			{
+				server.decrPriority();
+				throw;
+			}
 		}
 
 		/// <summary>
