@@ -42,11 +42,6 @@ namespace java.io
             serializable.value = obj;
             return serializable;
         }
-
-        public object ToObject()
-        {
-            return value;
-        }
     }
 
     /// <summary>A byte source over a .NET stream.</summary>

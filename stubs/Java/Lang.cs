@@ -98,8 +98,6 @@ namespace java.lang
     public abstract class Number : Object
     {
         public abstract int intValue();
-
-        public abstract long longValue();
     }
 
     public sealed class Integer : Number
@@ -132,11 +130,6 @@ namespace java.lang
         }
 
         public override int intValue()
-        {
-            return value;
-        }
-
-        public override long longValue()
         {
             return value;
         }
@@ -181,7 +174,7 @@ namespace java.lang
             return (int)value;
         }
 
-        public override long longValue()
+        public long longValue()
         {
             return value;
         }
@@ -189,16 +182,6 @@ namespace java.lang
         public override string toString()
         {
             return toString(value);
-        }
-
-        public override bool equals(object obj)
-        {
-            return obj is Long other && other.value == value;
-        }
-
-        public override int hashCode()
-        {
-            return (int)(value ^ (long)((ulong)value >> 32));
         }
     }
 
@@ -211,34 +194,14 @@ namespace java.lang
             this.value = value;
         }
 
-        public double doubleValue()
-        {
-            return value;
-        }
-
         public override int intValue()
         {
             return (int)value;
         }
 
-        public override long longValue()
-        {
-            return (long)value;
-        }
-
         public override string toString()
         {
             return toString(value);
-        }
-
-        public override bool equals(object obj)
-        {
-            return obj is Double other && other.value.Equals(value);
-        }
-
-        public override int hashCode()
-        {
-            return value.GetHashCode();
         }
 
         /// <summary>
@@ -308,11 +271,6 @@ namespace java.lang
             this.value = value;
         }
 
-        public bool booleanValue()
-        {
-            return value;
-        }
-
         public static string toString(bool b)
         {
             return b ? "true" : "false";
@@ -321,16 +279,6 @@ namespace java.lang
         public override string toString()
         {
             return toString(value);
-        }
-
-        public override bool equals(object obj)
-        {
-            return obj is Boolean other && other.value == value;
-        }
-
-        public override int hashCode()
-        {
-            return value ? 1231 : 1237;
         }
     }
 
@@ -495,10 +443,6 @@ namespace java.lang
 
     public class Exception : Throwable
     {
-        public Exception()
-        {
-        }
-
         public Exception(string message) : base(message)
         {
         }

@@ -97,11 +97,6 @@ namespace java.net
         {
             return new HttpURLConnection(uri);
         }
-
-        public override string toString()
-        {
-            return uri.OriginalString;
-        }
     }
 
     public abstract class URLConnection : global::java.lang.Object

@@ -205,20 +205,6 @@ namespace java.util
             }
         }
 
-        public override string toString()
-        {
-            global::java.lang.StringBuilder text = new global::java.lang.StringBuilder("{");
-            foreach (SimpleEntry entry in order)
-            {
-                if (text.length() > 1)
-                {
-                    text.append(", ");
-                }
-                text.append(entry.key).append("=").append(entry.value);
-            }
-            return text.append("}").toString();
-        }
-
         private sealed class SimpleEntry : global::java.lang.Object, Map.Entry
         {
             internal readonly object key;
@@ -363,7 +349,6 @@ namespace java.util.logging
 {
     public sealed class Level : global::java.lang.Object
     {
-        public static readonly Level SEVERE = new Level("SEVERE", 1000);
         public static readonly Level WARNING = new Level("WARNING", 900);
         public static readonly Level INFO = new Level("INFO", 800);
         public static readonly Level FINE = new Level("FINE", 500);
@@ -437,7 +422,7 @@ namespace java.util.logging
             log(level, msg, null);
         }
 
-        public void log(Level level, string msg, global::System.Exception thrown)
+        public void log(Level level, string msg, global::java.lang.Throwable thrown)
         {
             if (isLoggable(level))
             {
