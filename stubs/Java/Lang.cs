@@ -8,6 +8,7 @@ namespace java.lang
     /// Root of the Java types. ToString, Equals and GetHashCode are routed to toString, equals and
     /// hashCode, so .NET string concatenation and dictionaries see the Java behaviour.
     /// </summary>
+    [global::System.Serializable]
     public class Object
     {
         public virtual string toString()
@@ -95,11 +96,13 @@ namespace java.lang
         }
     }
 
+    [global::System.Serializable]
     public abstract class Number : Object
     {
         public abstract int intValue();
     }
 
+    [global::System.Serializable]
     public sealed class Integer : Number
     {
         private readonly int value;
@@ -150,6 +153,7 @@ namespace java.lang
         }
     }
 
+    [global::System.Serializable]
     public sealed class Long : Number
     {
         private readonly long value;

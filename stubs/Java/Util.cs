@@ -122,12 +122,32 @@ namespace java.util
     /// A map whose keys compare with equals and hashCode. It keeps insertion order, which a
     /// HashMap may do and a LinkedHashMap must do.
     /// </summary>
+    [global::System.Serializable]
     public class HashMap : global::java.lang.Object, Map
     {
         private static readonly object NullKey = new object();
 
-        private readonly Dictionary<object, LinkedListNode<SimpleEntry>> index = new Dictionary<object, LinkedListNode<SimpleEntry>>();
+        // Only the entries are serialized. A deserialized LinkedList fills itself in at the very
+        // end of deserialization, so the lookup index is rebuilt from it on first use.
+        [global::System.NonSerialized]
+        private Dictionary<object, LinkedListNode<SimpleEntry>> lookup;
         private readonly LinkedList<SimpleEntry> order = new LinkedList<SimpleEntry>();
+
+        private Dictionary<object, LinkedListNode<SimpleEntry>> index
+        {
+            get
+            {
+                if (lookup == null)
+                {
+                    lookup = new Dictionary<object, LinkedListNode<SimpleEntry>>();
+                    for (LinkedListNode<SimpleEntry> node = order.First; node != null; node = node.Next)
+                    {
+                        lookup[node.Value.key ?? NullKey] = node;
+                    }
+                }
+                return lookup;
+            }
+        }
 
         public HashMap()
         {
@@ -205,6 +225,7 @@ namespace java.util
             }
         }
 
+        [global::System.Serializable]
         private sealed class SimpleEntry : global::java.lang.Object, Map.Entry
         {
             internal readonly object key;
@@ -228,6 +249,7 @@ namespace java.util
         }
     }
 
+    [global::System.Serializable]
     public class LinkedHashMap : HashMap
     {
     }
