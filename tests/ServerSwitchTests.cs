@@ -101,6 +101,24 @@ namespace Prinelor.Tests
         }
 
         [Fact]
+        public void WeightedPickFollowsEachHostsPriority()
+        {
+            Constants.host = null;
+            Switch.initialize("a:1:1:0:0,b:1:1:0:0,c:3:3:0:0");
+            int a = 0, b = 0, c = 0;
+            for (int i = 0; i < 5000; i++)
+            {
+                string host = Host(Constants.PrineLorRequestPath.V3_REGID_MESSAGE, Region.China);
+                a += host == "a" ? 1 : 0;
+                b += host == "b" ? 1 : 0;
+                c += host == "c" ? 1 : 0;
+            }
+            Assert.InRange(a, 750, 1250);
+            Assert.InRange(b, 750, 1250);
+            Assert.InRange(c, 2750, 3250);
+        }
+
+        [Fact]
         public void HostListFromTheServiceRoutesRequestsAndPrioritiesFollowOutcomes()
         {
             // A listed host has no port of its own, so it is reached on port 80 of 127.0.0.1,

@@ -350,14 +350,14 @@ namespace com.bratelix.prinelor.server {
             // priority get proportionally more traffic.
             int randIndex = com.bratelix.prinelor.server.ServerSwitch.random.nextInt(priority_sum);
             int s = 0;
-            // The walk adds each host's weight until the running total reaches the drawn value, so
-            // a host is picked roughly in proportion to its current priority. For example,
-            // priorities 90, 10 and 50 give a sum of 150; a draw of 95 passes 90, reaches 100 at
-            // the second host and returns it.
+            // The walk adds each host's weight until the running total exceeds the drawn value, so
+            // a host is picked exactly in proportion to its current priority. For example,
+            // priorities 90, 10 and 50 give a sum of 150; a draw of 95 passes 90, stays below 100
+            // at the second host and returns it.
             for (int i = 0; i < priorities.Length; i++)
             {
                 s += priorities[i];
-                if (randIndex <= s)
+                if (randIndex < s)
                     return this.servers[i];
             }
             return com.bratelix.prinelor.server.ServerSwitch.defaultServer;
