@@ -126,7 +126,7 @@ namespace PushServerStandIn
                 {
                     context = listener.GetContext();
                 }
-                catch (Exception) when (!listener.IsListening)
+                catch (Exception e) when (e is HttpListenerException || !listener.IsListening)
                 {
                     return;
                 }
