@@ -1,5 +1,6 @@
 using System;
 using System.Reflection;
+using System.Threading;
 using com.bratelix.prinelor.server;
 using PushServerStandIn;
 using Xunit;
@@ -116,6 +117,39 @@ namespace Prinelor.Tests
             Assert.InRange(a, 750, 1250);
             Assert.InRange(b, 750, 1250);
             Assert.InRange(c, 2750, 3250);
+        }
+
+        [Fact]
+        public void HostListLoadsWhileAnotherThreadRoutesMessages()
+        {
+            Constants.host = null;
+            Exception failure = null;
+            for (int round = 0; round < 300 && failure == null; round++)
+            {
+                SetField("inited", false);
+                SetField("servers", null);
+                bool stop = false;
+                Thread router = new Thread(() =>
+                {
+                    try
+                    {
+                        while (!Volatile.Read(ref stop))
+                            Host(Constants.PrineLorRequestPath.V3_REGID_MESSAGE, Region.China);
+                    }
+                    catch (Exception e)
+                    {
+                        failure = e;
+                    }
+                });
+                router.Start();
+                Thread.Sleep(1);
+                Switch.initialize("a:1:90:10:5");
+                SetField("lastRefreshTime", java.lang.System.currentTimeMillis() - 300000L);
+                Switch.initialize("a:1:90:10:5,b:1:90:10:5,c:1:90:10:5");
+                Volatile.Write(ref stop, true);
+                router.Join();
+            }
+            Assert.Null(failure);
         }
 
         [Fact]

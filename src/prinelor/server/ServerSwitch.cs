@@ -186,7 +186,7 @@ namespace com.bratelix.prinelor.server {
         private global::com.bratelix.prinelor.server.ServerSwitch.Server feedbackRussia;
         private static global::com.bratelix.prinelor.server.ServerSwitch.Server defaultServer;
         
-        private bool inited;
+        private volatile bool inited;
         private long lastRefreshTime;
         private const long REFRESH_SERVER_HOST_INTERVAL = 300000L /*0x493E0*/;
         private static global::com.bratelix.prinelor.server.ServerSwitch INSTANCE;
@@ -309,11 +309,11 @@ namespace com.bratelix.prinelor.server {
                     index++;
                 }
             }
-            // The finished array is swapped in as the last step, so readers in selectServer see
-            // either the old list or the complete new one.
+            // The finished array is swapped in before inited is set, so readers in selectServer
+            // never see inited without a list, and see either the old list or the complete new one.
+            this.servers = newServers;
             this.inited = true;
             lastRefreshTime = global::java.lang.System.currentTimeMillis();
-            this.servers = newServers;
         }
         
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -338,11 +338,13 @@ namespace com.bratelix.prinelor.server {
             // message request goes to the default server.
             if (!global::com.bratelix.prinelor.server.Constants.autoSwitchHost || !this.inited)
                 return com.bratelix.prinelor.server.ServerSwitch.defaultServer;
+            // One read of the list, so a reload on another thread cannot swap it during the walk.
+            global::com.bratelix.prinelor.server.ServerSwitch.Server[] servers = this.servers;
             int priority_sum = 0;
-            int[] priorities = new int[this.servers.Length];
-            for (int i = 0; i < this.servers.Length; i++)
+            int[] priorities = new int[servers.Length];
+            for (int i = 0; i < servers.Length; i++)
             {
-                priorities[i] = this.servers[i].getPriority();
+                priorities[i] = servers[i].getPriority();
                 priority_sum += priorities[i];
             }
             // The draw falls in the range zero to the priority sum minus one, and every Server's
@@ -358,7 +360,7 @@ namespace com.bratelix.prinelor.server {
             {
                 s += priorities[i];
                 if (randIndex < s)
-                    return this.servers[i];
+                    return servers[i];
             }
             return com.bratelix.prinelor.server.ServerSwitch.defaultServer;
         }
