@@ -15,7 +15,7 @@ namespace com.bratelix.prinelor.server
 		/// </summary>
 		static EMQFetcher()
 		{
-			HttpBase.ap();
+			HttpBase.initLogger();
 		}
 
 		public EMQFetcher(string security) : base(security)
@@ -45,7 +45,7 @@ namespace com.bratelix.prinelor.server
 			}
 			catch (java.io.IOException e)
 			{
-				HttpBase.ao.log(java.util.logging.Level.WARNING, "IOException while fetch ack info: remote server " + remoteHost + "(" + remoteIp + ")", e);
+				HttpBase.logger.log(java.util.logging.Level.WARNING, "IOException while fetch ack info: remote server " + remoteHost + "(" + remoteIp + ")", e);
 				// Only connect failures are stored in lastException; a 5xx or an unreadable body
 				// returns null and leaves any earlier value in place.
 				lastException = e;
@@ -54,7 +54,7 @@ namespace com.bratelix.prinelor.server
 			// Integer division groups every status from 500 to 599 as retryable.
 			if (status / 100 == 5)
 			{
-				HttpBase.ao.fine("Service is unavailable (status " + status + "): remote server " + remoteHost + "(" + remoteIp + ")");
+				HttpBase.logger.fine("Service is unavailable (status " + status + "): remote server " + remoteHost + "(" + remoteIp + ")");
 				return null;
 			}
 			string response;
@@ -63,14 +63,14 @@ namespace com.bratelix.prinelor.server
 				try
 				{
 					response = HttpBase.getAndClose(connection.getErrorStream());
-					HttpBase.ao.finest("Plain get error response: " + response);
+					HttpBase.logger.finest("Plain get error response: " + response);
 				}
 				catch (java.io.IOException e)
 				{
 					// The exception must still be thrown with its status even if the error body
 					// can't be read.
 					response = "N/A";
-					HttpBase.ao.log(java.util.logging.Level.WARNING, "Exception reading response: remote server " + remoteHost + "(" + remoteIp + ")", e);
+					HttpBase.logger.log(java.util.logging.Level.WARNING, "Exception reading response: remote server " + remoteHost + "(" + remoteIp + ")", e);
 				}
 				throw new InvalidRequestException(status, response);
 			}
@@ -80,7 +80,7 @@ namespace com.bratelix.prinelor.server
 			}
 			catch (java.io.IOException e)
 			{
-				HttpBase.ao.log(java.util.logging.Level.WARNING, "Exception reading response: remote server " + remoteHost + "(" + remoteIp + ")", e);
+				HttpBase.logger.log(java.util.logging.Level.WARNING, "Exception reading response: remote server " + remoteHost + "(" + remoteIp + ")", e);
 				return null;
 			}
 			return response;
@@ -97,13 +97,13 @@ namespace com.bratelix.prinelor.server
 			}
 			catch (java.io.IOException e)
 			{
-				HttpBase.ao.log(java.util.logging.Level.WARNING, "IOException while fetch click info: remote server " + remoteHost + "(" + remoteIp + ")", e);
+				HttpBase.logger.log(java.util.logging.Level.WARNING, "IOException while fetch click info: remote server " + remoteHost + "(" + remoteIp + ")", e);
 				lastException = e;
 				return null;
 			}
 			if (status / 100 == 5)
 			{
-				HttpBase.ao.fine("Service is unavailable (status " + status + "): remote server " + remoteHost + "(" + remoteIp + ")");
+				HttpBase.logger.fine("Service is unavailable (status " + status + "): remote server " + remoteHost + "(" + remoteIp + ")");
 				return null;
 			}
 			string response;
@@ -112,12 +112,12 @@ namespace com.bratelix.prinelor.server
 				try
 				{
 					response = HttpBase.getAndClose(connection.getErrorStream());
-					HttpBase.ao.finest("Plain get error response: " + response);
+					HttpBase.logger.finest("Plain get error response: " + response);
 				}
 				catch (java.io.IOException e)
 				{
 					response = "N/A";
-					HttpBase.ao.log(java.util.logging.Level.WARNING, "Exception reading response: remote server " + remoteHost + "(" + remoteIp + ")", e);
+					HttpBase.logger.log(java.util.logging.Level.WARNING, "Exception reading response: remote server " + remoteHost + "(" + remoteIp + ")", e);
 				}
 				throw new InvalidRequestException(status, response);
 			}
@@ -127,7 +127,7 @@ namespace com.bratelix.prinelor.server
 			}
 			catch (java.io.IOException e)
 			{
-				HttpBase.ao.log(java.util.logging.Level.WARNING, "Exception reading response: remote server " + remoteHost + "(" + remoteIp + ")", e);
+				HttpBase.logger.log(java.util.logging.Level.WARNING, "Exception reading response: remote server " + remoteHost + "(" + remoteIp + ")", e);
 				return null;
 			}
 			return response;
@@ -144,13 +144,13 @@ namespace com.bratelix.prinelor.server
 			}
 			catch (java.io.IOException e)
 			{
-				HttpBase.ao.log(java.util.logging.Level.WARNING, "IOException while fetch invalid regId: remote server " + remoteHost + "(" + remoteIp + ")", e);
+				HttpBase.logger.log(java.util.logging.Level.WARNING, "IOException while fetch invalid regId: remote server " + remoteHost + "(" + remoteIp + ")", e);
 				lastException = e;
 				return null;
 			}
 			if (status / 100 == 5)
 			{
-				HttpBase.ao.fine("Service is unavailable (status " + status + "): remote server " + remoteHost + "(" + remoteIp + ")");
+				HttpBase.logger.fine("Service is unavailable (status " + status + "): remote server " + remoteHost + "(" + remoteIp + ")");
 				return null;
 			}
 			string response;
@@ -159,12 +159,12 @@ namespace com.bratelix.prinelor.server
 				try
 				{
 					response = HttpBase.getAndClose(connection.getErrorStream());
-					HttpBase.ao.finest("Plain get error response: " + response);
+					HttpBase.logger.finest("Plain get error response: " + response);
 				}
 				catch (java.io.IOException e)
 				{
 					response = "N/A";
-					HttpBase.ao.log(java.util.logging.Level.WARNING, "Exception reading response: remote server " + remoteHost + "(" + remoteIp + ")", e);
+					HttpBase.logger.log(java.util.logging.Level.WARNING, "Exception reading response: remote server " + remoteHost + "(" + remoteIp + ")", e);
 				}
 				throw new InvalidRequestException(status, response);
 			}
@@ -174,7 +174,7 @@ namespace com.bratelix.prinelor.server
 			}
 			catch (java.io.IOException e)
 			{
-				HttpBase.ao.log(java.util.logging.Level.WARNING, "Exception reading response: remote server " + remoteHost + "(" + remoteIp + ")", e);
+				HttpBase.logger.log(java.util.logging.Level.WARNING, "Exception reading response: remote server " + remoteHost + "(" + remoteIp + ")", e);
 				return null;
 			}
 			return response;
@@ -193,9 +193,9 @@ namespace com.bratelix.prinelor.server
 			do
 			{
 				attempt++;
-				if (HttpBase.ao.isLoggable(java.util.logging.Level.FINE))
+				if (HttpBase.logger.isLoggable(java.util.logging.Level.FINE))
 				{
-					HttpBase.ao.fine("Attempt #" + attempt + " to fetch ack info ");
+					HttpBase.logger.fine("Attempt #" + attempt + " to fetch ack info ");
 				}
 				// packageName goes into the query string as given, without escaping.
 				result = fetchAckInfoNoRetry("package_name=" + packageName);
@@ -206,7 +206,7 @@ namespace com.bratelix.prinelor.server
 				{
 					// The sleep is drawn from backoff/2 up to, but not including, 3*backoff/2;
 					// with backoff 1000 the sleep is 500 to 1499.
-					int sleepTime = backoff / 2 + ai.nextInt(backoff);
+					int sleepTime = backoff / 2 + random.nextInt(backoff);
 					sleep(sleepTime);
 					// Doubling stops before reaching MAX_BACKOFF_DELAY, so backoff never grows
 					// past it and the random range stays bounded.
@@ -235,15 +235,15 @@ namespace com.bratelix.prinelor.server
 			do
 			{
 				attempt++;
-				if (HttpBase.ao.isLoggable(java.util.logging.Level.FINE))
+				if (HttpBase.logger.isLoggable(java.util.logging.Level.FINE))
 				{
-					HttpBase.ao.fine("Attempt #" + attempt + " to fetch click info ");
+					HttpBase.logger.fine("Attempt #" + attempt + " to fetch click info ");
 				}
 				result = fetchClickInfoNoRetry("package_name=" + packageName);
 				tryAgain = result == null && attempt <= retries;
 				if (tryAgain)
 				{
-					int sleepTime = backoff / 2 + ai.nextInt(backoff);
+					int sleepTime = backoff / 2 + random.nextInt(backoff);
 					sleep(sleepTime);
 					if (2 * backoff < MAX_BACKOFF_DELAY)
 					{
@@ -268,15 +268,15 @@ namespace com.bratelix.prinelor.server
 			do
 			{
 				attempt++;
-				if (HttpBase.ao.isLoggable(java.util.logging.Level.FINE))
+				if (HttpBase.logger.isLoggable(java.util.logging.Level.FINE))
 				{
-					HttpBase.ao.fine("Attempt #" + attempt + " to fetch invalid regid ");
+					HttpBase.logger.fine("Attempt #" + attempt + " to fetch invalid regid ");
 				}
 				result = fetchInvalidRegIdNoRetry("package_name=" + packageName);
 				tryAgain = result == null && attempt <= retries;
 				if (tryAgain)
 				{
-					int sleepTime = backoff / 2 + ai.nextInt(backoff);
+					int sleepTime = backoff / 2 + random.nextInt(backoff);
 					sleep(sleepTime);
 					if (2 * backoff < MAX_BACKOFF_DELAY)
 					{

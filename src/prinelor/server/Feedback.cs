@@ -10,7 +10,7 @@ namespace com.bratelix.prinelor.server
 	{
 		static Feedback()
 		{
-			HttpBase.ap();
+			HttpBase.initLogger();
 		}
 
 		public Feedback(string security) : base((string)HttpBase.nonNull(security))
@@ -35,13 +35,13 @@ namespace com.bratelix.prinelor.server
 			int status;
 			try
 			{
-				HttpBase.ao.fine("get from: " + Constants.PrineLorRequestPath.V1_FEEDBACK_INVALID_REGID);
+				HttpBase.logger.fine("get from: " + Constants.PrineLorRequestPath.V1_FEEDBACK_INVALID_REGID);
 				connection = doGet((Constants.RequestPath)Constants.PrineLorRequestPath.V1_FEEDBACK_INVALID_REGID, "");
 				status = connection.getResponseCode();
 			}
 			catch (java.io.IOException e)
 			{
-				HttpBase.ao.log(java.util.logging.Level.WARNING, "IOException while get invalid regid: remote server " + remoteHost + "(" + remoteIp + ")", e);
+				HttpBase.logger.log(java.util.logging.Level.WARNING, "IOException while get invalid regid: remote server " + remoteHost + "(" + remoteIp + ")", e);
 				// Only connect failures update lastException, which the final exception after
 				// retries may draw on.
 				lastException = e;
@@ -50,7 +50,7 @@ namespace com.bratelix.prinelor.server
 			// Covers every status from 500 to 599; these are treated as temporary and retried.
 			if (status / 100 == 5)
 			{
-				HttpBase.ao.fine("PrineLor service is unavailable (status " + status + "): remote server " + remoteHost + "(" + remoteIp + ")");
+				HttpBase.logger.fine("PrineLor service is unavailable (status " + status + "): remote server " + remoteHost + "(" + remoteIp + ")");
 				return null;
 			}
 			string response;
@@ -59,14 +59,14 @@ namespace com.bratelix.prinelor.server
 				try
 				{
 					response = HttpBase.getAndClose(connection.getErrorStream());
-					HttpBase.ao.finest("Plain get error response: " + response);
+					HttpBase.logger.finest("Plain get error response: " + response);
 				}
 				catch (java.io.IOException e)
 				{
 					// The status still reaches the caller as an exception even when the error body
 					// can't be read.
 					response = "N/A";
-					HttpBase.ao.log(java.util.logging.Level.WARNING, "Exception reading response: remote server " + remoteHost + "(" + remoteIp + ")", e);
+					HttpBase.logger.log(java.util.logging.Level.WARNING, "Exception reading response: remote server " + remoteHost + "(" + remoteIp + ")", e);
 				}
 				throw new InvalidRequestException(status, response);
 			}
@@ -76,7 +76,7 @@ namespace com.bratelix.prinelor.server
 			}
 			catch (java.io.IOException e)
 			{
-				HttpBase.ao.log(java.util.logging.Level.WARNING, "Exception reading response: remote server " + remoteHost + "(" + remoteIp + ")", e);
+				HttpBase.logger.log(java.util.logging.Level.WARNING, "Exception reading response: remote server " + remoteHost + "(" + remoteIp + ")", e);
 				return null;
 			}
 			return response;
@@ -88,20 +88,20 @@ namespace com.bratelix.prinelor.server
 			int status;
 			try
 			{
-				HttpBase.ao.fine("get from: " + Constants.PrineLorRequestPath.V1_FEEDBACK_INVALID_ALIAS);
+				HttpBase.logger.fine("get from: " + Constants.PrineLorRequestPath.V1_FEEDBACK_INVALID_ALIAS);
 				connection = doGet((Constants.RequestPath)Constants.PrineLorRequestPath.V1_FEEDBACK_INVALID_ALIAS, "");
 				status = connection.getResponseCode();
 			}
 			catch (java.io.IOException e)
 			{
-				HttpBase.ao.log(java.util.logging.Level.WARNING, "IOException while get invalid aliases: remote server " + remoteHost + "(" + remoteIp + ")", e);
+				HttpBase.logger.log(java.util.logging.Level.WARNING, "IOException while get invalid aliases: remote server " + remoteHost + "(" + remoteIp + ")", e);
 				lastException = e;
 				return null;
 			}
 			if (status / 100 == 5)
 			{
 				// Unlike the other fetches, this message leaves out the remote host and IP.
-				HttpBase.ao.fine("PrineLor service is unavailable (status " + status + ")");
+				HttpBase.logger.fine("PrineLor service is unavailable (status " + status + ")");
 				return null;
 			}
 			string response;
@@ -110,12 +110,12 @@ namespace com.bratelix.prinelor.server
 				try
 				{
 					response = HttpBase.getAndClose(connection.getErrorStream());
-					HttpBase.ao.finest("Plain get error response: " + response);
+					HttpBase.logger.finest("Plain get error response: " + response);
 				}
 				catch (java.io.IOException e)
 				{
 					response = "N/A";
-					HttpBase.ao.log(java.util.logging.Level.WARNING, "Exception reading response: remote server " + remoteHost + "(" + remoteIp + ")", e);
+					HttpBase.logger.log(java.util.logging.Level.WARNING, "Exception reading response: remote server " + remoteHost + "(" + remoteIp + ")", e);
 				}
 				throw new InvalidRequestException(status, response);
 			}
@@ -125,7 +125,7 @@ namespace com.bratelix.prinelor.server
 			}
 			catch (java.io.IOException e)
 			{
-				HttpBase.ao.log(java.util.logging.Level.WARNING, "Exception reading response: remote server " + remoteHost + "(" + remoteIp + ")", e);
+				HttpBase.logger.log(java.util.logging.Level.WARNING, "Exception reading response: remote server " + remoteHost + "(" + remoteIp + ")", e);
 				return null;
 			}
 			return response;
@@ -144,9 +144,9 @@ namespace com.bratelix.prinelor.server
 			do
 			{
 				attempt++;
-				if (HttpBase.ao.isLoggable(java.util.logging.Level.FINE))
+				if (HttpBase.logger.isLoggable(java.util.logging.Level.FINE))
 				{
-					HttpBase.ao.fine("Attempt #" + attempt + " to get invalid registration ids");
+					HttpBase.logger.fine("Attempt #" + attempt + " to get invalid registration ids");
 				}
 				result = getInvalidRegIdsNoRetry();
 				tryAgain = result == null && attempt <= retries;
@@ -154,7 +154,7 @@ namespace com.bratelix.prinelor.server
 				{
 					// backoff/2 plus a random value below backoff; with backoff 2000 the sleep is
 					// 1000 to 2999.
-					int sleepTime = backoff / 2 + ai.nextInt(backoff);
+					int sleepTime = backoff / 2 + random.nextInt(backoff);
 					sleep(sleepTime);
 					// Doubling is skipped once it would reach MAX_BACKOFF_DELAY, which caps the
 					// delay.
@@ -184,15 +184,15 @@ namespace com.bratelix.prinelor.server
 			do
 			{
 				attempt++;
-				if (HttpBase.ao.isLoggable(java.util.logging.Level.FINE))
+				if (HttpBase.logger.isLoggable(java.util.logging.Level.FINE))
 				{
-					HttpBase.ao.fine("Attempt #" + attempt + " to get invalid aliases");
+					HttpBase.logger.fine("Attempt #" + attempt + " to get invalid aliases");
 				}
 				result = getInvalidAliasesNoRetry();
 				tryAgain = result == null && attempt <= retries;
 				if (tryAgain)
 				{
-					int sleepTime = backoff / 2 + ai.nextInt(backoff);
+					int sleepTime = backoff / 2 + random.nextInt(backoff);
 					sleep(sleepTime);
 					if (2 * backoff < MAX_BACKOFF_DELAY)
 					{

@@ -61,7 +61,7 @@ namespace com.bratelix.prinelor.server
 					// delay, so it falls in [d/2, 3d/2). With d = 1000 it lies between 500 and
 					// 1499. The random part keeps many clients that failed together from retrying
 					// in step.
-					int num3 = (num2 >> 1) + rnd.nextInt(num2);
+					int num3 = (num2 >> 1) + random.nextInt(num2);
 					sleep(num3);
 					// The delay doubles only while the doubled value stays below
 					// MAX_BACKOFF_DELAY, so it stops at the last power-of-two step under that cap.
@@ -106,7 +106,7 @@ namespace com.bratelix.prinelor.server
 				flag = text2 == null && num <= retries;
 				if (flag)
 				{
-					int num3 = (num2 >> 1) + rnd.nextInt(num2);
+					int num3 = (num2 >> 1) + random.nextInt(num2);
 					sleep(num3);
 					if (2 * num2 < MAX_BACKOFF_DELAY)
 					{
@@ -146,7 +146,7 @@ namespace com.bratelix.prinelor.server
 				flag = text2 == null && num <= retries;
 				if (flag)
 				{
-					int num3 = (num2 >> 1) + rnd.nextInt(num2);
+					int num3 = (num2 >> 1) + random.nextInt(num2);
 					sleep(num3);
 					if (2 * num2 < MAX_BACKOFF_DELAY)
 					{
@@ -184,7 +184,7 @@ namespace com.bratelix.prinelor.server
 				flag = text2 == null && num <= retries;
 				if (flag)
 				{
-					int num3 = (num2 >> 1) + rnd.nextInt(num2);
+					int num3 = (num2 >> 1) + random.nextInt(num2);
 					sleep(num3);
 					if (2 * num2 < MAX_BACKOFF_DELAY)
 					{
@@ -225,7 +225,7 @@ namespace com.bratelix.prinelor.server
 				flag = text2 == null && num <= retries;
 				if (flag)
 				{
-					int num3 = (num2 >> 1) + rnd.nextInt(num2);
+					int num3 = (num2 >> 1) + random.nextInt(num2);
 					sleep(num3);
 					if (2 * num2 < MAX_BACKOFF_DELAY)
 					{
@@ -264,7 +264,7 @@ namespace com.bratelix.prinelor.server
 				flag = text2 == null && num <= retries;
 				if (flag)
 				{
-					int num3 = (num2 >> 1) + rnd.nextInt(num2);
+					int num3 = (num2 >> 1) + random.nextInt(num2);
 					sleep(num3);
 					if (2 * num2 < MAX_BACKOFF_DELAY)
 					{
@@ -302,7 +302,7 @@ namespace com.bratelix.prinelor.server
 				flag = text2 == null && num <= retries;
 				if (flag)
 				{
-					int num3 = (num2 >> 1) + rnd.nextInt(num2);
+					int num3 = (num2 >> 1) + random.nextInt(num2);
 					sleep(num3);
 					if (2 * num2 < MAX_BACKOFF_DELAY)
 					{
@@ -340,7 +340,7 @@ namespace com.bratelix.prinelor.server
 				flag = text2 == null && num <= retries;
 				if (flag)
 				{
-					int num3 = (num2 >> 1) + rnd.nextInt(num2);
+					int num3 = (num2 >> 1) + random.nextInt(num2);
 					sleep(num3);
 					if (2 * num2 < MAX_BACKOFF_DELAY)
 					{
@@ -386,7 +386,7 @@ namespace com.bratelix.prinelor.server
 				flag = text2 == null && num <= retries;
 				if (flag)
 				{
-					int num3 = (num2 >> 1) + rnd.nextInt(num2);
+					int num3 = (num2 >> 1) + random.nextInt(num2);
 					sleep(num3);
 					if (2 * num2 < MAX_BACKOFF_DELAY)
 					{
@@ -425,7 +425,7 @@ namespace com.bratelix.prinelor.server
 				flag = text2 == null && num <= retries;
 				if (flag)
 				{
-					int num3 = (num2 >> 1) + rnd.nextInt(num2);
+					int num3 = (num2 >> 1) + random.nextInt(num2);
 					sleep(num3);
 					if (2 * num2 < MAX_BACKOFF_DELAY)
 					{
@@ -464,7 +464,7 @@ namespace com.bratelix.prinelor.server
 				flag = text2 == null && num <= retries;
 				if (flag)
 				{
-					int num3 = (num2 >> 1) + rnd.nextInt(num2);
+					int num3 = (num2 >> 1) + random.nextInt(num2);
 					sleep(num3);
 					if (2 * num2 < MAX_BACKOFF_DELAY)
 					{
@@ -508,7 +508,7 @@ namespace com.bratelix.prinelor.server
 				flag = text2 == null && num <= retries;
 				if (flag)
 				{
-					int num3 = (num2 >> 1) + rnd.nextInt(num2);
+					int num3 = (num2 >> 1) + random.nextInt(num2);
 					sleep(num3);
 					if (2 * num2 < MAX_BACKOFF_DELAY)
 					{
@@ -547,7 +547,7 @@ namespace com.bratelix.prinelor.server
 				num4 = ((text2 == null && num2 <= retries) ? 1 : 0);
 				if (num4 != 0)
 				{
-					int num5 = (num3 >> 1) + rnd.nextInt(num3);
+					int num5 = (num3 >> 1) + random.nextInt(num3);
 					sleep(num5);
 					if (2 * num3 < MAX_BACKOFF_DELAY)
 					{

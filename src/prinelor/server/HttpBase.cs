@@ -23,10 +23,11 @@ namespace com.bratelix.prinelor.server
 		protected internal const int MAX_BACKOFF_DELAY = 1024000;
 
 		protected internal static java.util.logging.Logger logger;
-		protected internal static java.util.logging.Logger ao => logger;
 
-		protected internal java.util.Random ai = new java.util.Random();
-		protected internal java.util.Random rnd => ai;
+		/// <summary>
+		/// Draws the random part of the retry loops' sleeps.
+		/// </summary>
+		protected internal java.util.Random random = new java.util.Random();
 
 		/// <summary>
 		/// The last failure of a request; the exception thrown after the last attempt carries it
@@ -51,7 +52,7 @@ namespace com.bratelix.prinelor.server
 
 		static HttpBase()
 		{
-			ap();
+			initLogger();
 		}
 
 		public HttpBase(string security) : this(security, Region.China)
@@ -80,7 +81,7 @@ namespace com.bratelix.prinelor.server
 		/// <summary>
 		/// Static setup of the clients: creates the shared logger once.
 		/// </summary>
-		protected internal static void ap()
+		protected internal static void initLogger()
 		{
 			if (logger == null)
 			{

@@ -82,20 +82,20 @@ namespace com.bratelix.prinelor.server {
             global::java.net.HttpURLConnection con;
             int status;
             try {
-                HttpBase.ao.fine("post to: " + requestPath.getPath());
+                HttpBase.logger.fine("post to: " + requestPath.getPath());
                 con = doPost(requestPath, message);
                 status = con.getResponseCode();
             } catch (global::java.io.IOException e) {
                 this.lastException = e;
                 string failure = "Failed to send http request: remote server " + this.remoteHost + "(" + this.remoteIp + ")";
-                HttpBase.ao.log(java.util.logging.Level.WARNING, failure, e);
+                HttpBase.logger.log(java.util.logging.Level.WARNING, failure, e);
                 return null;
             }
 
             // Any status from 500 to 599 counts as temporarily unavailable. Returning null here is
             // what lets the retry loops try again.
             if (status / 100 == 5) {
-                HttpBase.ao.fine("PrineLor service is unavailable (status " + status + ")");
+                HttpBase.logger.fine("PrineLor service is unavailable (status " + status + ")");
                 return null;
             }
 
@@ -106,11 +106,11 @@ namespace com.bratelix.prinelor.server {
             if (status != 200) {
                 try {
                     body = HttpBase.getAndClose(con.getErrorStream());
-                    HttpBase.ao.finest("Plain post error response: " + body);
+                    HttpBase.logger.finest("Plain post error response: " + body);
                 } catch (global::java.io.IOException e1) {
                     body = "N/A";
                     this.lastException = e1;
-                    HttpBase.ao.log(java.util.logging.Level.FINE, "Exception reading response: ", e1);
+                    HttpBase.logger.log(java.util.logging.Level.FINE, "Exception reading response: ", e1);
                 }
 
                 throw new global::com.bratelix.prinelor.server.InvalidRequestException(status, body);
@@ -120,7 +120,7 @@ namespace com.bratelix.prinelor.server {
                 body = HttpBase.getAndClose(((global::java.net.URLConnection)con).getInputStream());
             } catch (global::java.io.IOException e2) {
                 this.lastException = e2;
-                HttpBase.ao.log(java.util.logging.Level.WARNING, "Exception reading response: remote server " + this.remoteHost + "(" + this.remoteIp + ")", e2);
+                HttpBase.logger.log(java.util.logging.Level.WARNING, "Exception reading response: remote server " + this.remoteHost + "(" + this.remoteIp + ")", e2);
                 return null;
             }
 
@@ -136,7 +136,7 @@ namespace com.bratelix.prinelor.server {
                 this.lastResult = json;
                 return new global::com.bratelix.prinelor.server.Result.Builder().fromJson(json);
             } catch (global::org.json.simple.parser.ParseException e3) {
-                HttpBase.ao.log(java.util.logging.Level.WARNING, "Exception parsing response: remote server " + this.remoteHost + "(" + this.remoteIp + ")", e3);
+                HttpBase.logger.log(java.util.logging.Level.WARNING, "Exception parsing response: remote server " + this.remoteHost + "(" + this.remoteIp + ")", e3);
                 this.lastException = e3;
                 // A malformed 200 response is thrown rather than returned as null, so it is not
                 // retried even though the request may have been delivered.
@@ -229,8 +229,8 @@ namespace com.bratelix.prinelor.server {
             result = (global::com.bratelix.prinelor.server.Result) null;
             for (attempts = 0, delay = BACKOFF_INITIAL_DELAY, tryAgain = 1; tryAgain != 0;) {
                 attempts++;
-                if (HttpBase.ao.isLoggable(java.util.logging.Level.FINE)) {
-                    HttpBase.ao.fine("Attempt #" + attempts + " to send message " + message + " to regIds " + regIds);
+                if (HttpBase.logger.isLoggable(java.util.logging.Level.FINE)) {
+                    HttpBase.logger.fine("Attempt #" + attempts + " to send message " + message + " to regIds " + regIds);
                 }
 
                 result = this.sendHybridMessageByRegIdNoRetry(message, regIds);
@@ -238,7 +238,7 @@ namespace com.bratelix.prinelor.server {
                             );
                 if (tryAgain != 0) {
                     int sleepTime;
-                    sleepTime = delay / 2 + ai.nextInt(delay);
+                    sleepTime = delay / 2 + random.nextInt(delay);
                     sleep(sleepTime);
                     if (2 * delay < MAX_BACKOFF_DELAY) {
                         delay *= 2;
@@ -276,8 +276,8 @@ namespace com.bratelix.prinelor.server {
             result = (global::com.bratelix.prinelor.server.Result) null;
             for (attempts = 0, delay = BACKOFF_INITIAL_DELAY, tryAgain = 1; tryAgain != 0;) {
                 attempts++;
-                if (HttpBase.ao.isLoggable(java.util.logging.Level.FINE)) {
-                    HttpBase.ao.fine("Attempt #" + attempts + " to broadcast message " + message + " to all");
+                if (HttpBase.logger.isLoggable(java.util.logging.Level.FINE)) {
+                    HttpBase.logger.fine("Attempt #" + attempts + " to broadcast message " + message + " to all");
                 }
 
                 result = this.broadcastAllNoRetry(message);
@@ -285,7 +285,7 @@ namespace com.bratelix.prinelor.server {
                             );
                 if (tryAgain != 0) {
                     int sleepTime;
-                    sleepTime = delay / 2 + ai.nextInt(delay);
+                    sleepTime = delay / 2 + random.nextInt(delay);
                     sleep(sleepTime);
                     if (2 * delay < MAX_BACKOFF_DELAY) {
                         delay *= 2;
@@ -308,8 +308,8 @@ namespace com.bratelix.prinelor.server {
             result = (global::com.bratelix.prinelor.server.Result) null;
             for (attempts = 0, delay = BACKOFF_INITIAL_DELAY, tryAgain = 1; tryAgain != 0;) {
                 attempts++;
-                if (HttpBase.ao.isLoggable(java.util.logging.Level.FINE)) {
-                    HttpBase.ao.fine("Attempt #" + attempts + " to broadcast message " + message + " to topic: " + topic);
+                if (HttpBase.logger.isLoggable(java.util.logging.Level.FINE)) {
+                    HttpBase.logger.fine("Attempt #" + attempts + " to broadcast message " + message + " to topic: " + topic);
                 }
 
                 result = this.broadcastNoRetry(message, topic);
@@ -317,7 +317,7 @@ namespace com.bratelix.prinelor.server {
                             );
                 if (tryAgain != 0) {
                     int sleepTime;
-                    sleepTime = delay / 2 + ai.nextInt(delay);
+                    sleepTime = delay / 2 + random.nextInt(delay);
                     sleep(sleepTime);
                     if (2 * delay < MAX_BACKOFF_DELAY) {
                         delay *= 2;
@@ -358,13 +358,13 @@ namespace com.bratelix.prinelor.server {
                 attempts++;
                 // Only the first topic is logged, so the log line does not show the full topic
                 // set.
-                HttpBase.ao.fine("Attempt #" + attempts + " to broadcast message " + message + " to topic: " + (string) topics.get(0) + " op=" + topicOp.toString());
+                HttpBase.logger.fine("Attempt #" + attempts + " to broadcast message " + message + " to topic: " + (string) topics.get(0) + " op=" + topicOp.toString());
                 result = this.multiTopicBroadcastNoRetry(message, topics, topicOp);
                 tryAgain = (((object) result) != null || attempts > retries ? 0 : 1
                             );
                 if (tryAgain != 0) {
                     int sleepTime;
-                    sleepTime = delay / 2 + ai.nextInt(delay);
+                    sleepTime = delay / 2 + random.nextInt(delay);
                     sleep(sleepTime);
                     if (2 * delay < MAX_BACKOFF_DELAY) {
                         delay *= 2;
@@ -444,8 +444,8 @@ namespace com.bratelix.prinelor.server {
             result = (global::com.bratelix.prinelor.server.Result) null;
             for (attempts = 0, delay = BACKOFF_INITIAL_DELAY, tryAgain = 1; tryAgain != 0;) {
                 attempts++;
-                if (HttpBase.ao.isLoggable(java.util.logging.Level.FINE)) {
-                    HttpBase.ao.fine("Attempt #" + attempts + " to send message " + message + " to alias " + aliases
+                if (HttpBase.logger.isLoggable(java.util.logging.Level.FINE)) {
+                    HttpBase.logger.fine("Attempt #" + attempts + " to send message " + message + " to alias " + aliases
                                          );
                 }
 
@@ -454,7 +454,7 @@ namespace com.bratelix.prinelor.server {
                             );
                 if (tryAgain != 0) {
                     int sleepTime;
-                    sleepTime = delay / 2 + ai.nextInt(delay);
+                    sleepTime = delay / 2 + random.nextInt(delay);
                     sleep(sleepTime);
                     if (2 * delay < MAX_BACKOFF_DELAY) {
                         delay *= 2;
@@ -477,8 +477,8 @@ namespace com.bratelix.prinelor.server {
             result = (global::com.bratelix.prinelor.server.Result) null;
             for (attempts = 0, delay = BACKOFF_INITIAL_DELAY, tryAgain = 1; tryAgain != 0;) {
                 attempts++;
-                if (HttpBase.ao.isLoggable(java.util.logging.Level.FINE)) {
-                    HttpBase.ao.fine("Attempt #" + attempts + " to send message " + message + " to regions " + regions
+                if (HttpBase.logger.isLoggable(java.util.logging.Level.FINE)) {
+                    HttpBase.logger.fine("Attempt #" + attempts + " to send message " + message + " to regions " + regions
                                          );
                 }
 
@@ -487,7 +487,7 @@ namespace com.bratelix.prinelor.server {
                             );
                 if (tryAgain != 0) {
                     int sleepTime;
-                    sleepTime = delay / 2 + ai.nextInt(delay);
+                    sleepTime = delay / 2 + random.nextInt(delay);
                     sleep(sleepTime);
                     if (2 * delay < MAX_BACKOFF_DELAY) {
                         delay *= 2;
@@ -715,8 +715,8 @@ namespace com.bratelix.prinelor.server {
             result = (global::com.bratelix.prinelor.server.Result) null;
             for (attempts = 0, delay = BACKOFF_INITIAL_DELAY, tryAgain = 1; tryAgain != 0;) {
                 attempts++;
-                if (HttpBase.ao.isLoggable(java.util.logging.Level.FINE)) {
-                    HttpBase.ao.fine("Attempt #" + attempts + " to send message " + message + " to user account " + userAccounts
+                if (HttpBase.logger.isLoggable(java.util.logging.Level.FINE)) {
+                    HttpBase.logger.fine("Attempt #" + attempts + " to send message " + message + " to user account " + userAccounts
                                          );
                 }
 
@@ -725,7 +725,7 @@ namespace com.bratelix.prinelor.server {
                             );
                 if (tryAgain != 0) {
                     int sleepTime;
-                    sleepTime = delay / 2 + ai.nextInt(delay);
+                    sleepTime = delay / 2 + random.nextInt(delay);
                     sleep(sleepTime);
                     if (2 * delay < MAX_BACKOFF_DELAY) {
                         delay *= 2;
@@ -762,8 +762,8 @@ namespace com.bratelix.prinelor.server {
             result = (global::com.bratelix.prinelor.server.Result) null;
             for (attempts = 0, delay = BACKOFF_INITIAL_DELAY, tryAgain = 1; tryAgain != 0;) {
                 attempts++;
-                if (HttpBase.ao.isLoggable(java.util.logging.Level.FINE)) {
-                    HttpBase.ao.fine("Attempt #" + attempts + " to send message " + message + " to geo fencing " + geoFencingIds
+                if (HttpBase.logger.isLoggable(java.util.logging.Level.FINE)) {
+                    HttpBase.logger.fine("Attempt #" + attempts + " to send message " + message + " to geo fencing " + geoFencingIds
                                          );
                 }
 
@@ -772,7 +772,7 @@ namespace com.bratelix.prinelor.server {
                             );
                 if (tryAgain != 0) {
                     int sleepTime;
-                    sleepTime = delay / 2 + ai.nextInt(delay);
+                    sleepTime = delay / 2 + random.nextInt(delay);
                     sleep(sleepTime);
                     if (2 * delay < MAX_BACKOFF_DELAY) {
                         delay *= 2;
@@ -819,8 +819,8 @@ namespace com.bratelix.prinelor.server {
             result = (global::com.bratelix.prinelor.server.Result) null;
             for (attempts = 0, delay = BACKOFF_INITIAL_DELAY, tryAgain = 1; tryAgain != 0;) {
                 attempts++;
-                if (HttpBase.ao.isLoggable(java.util.logging.Level.FINE)) {
-                    HttpBase.ao.fine("Attempt #" + attempts + " to send message " + message + " to geo group " + geoGroupId
+                if (HttpBase.logger.isLoggable(java.util.logging.Level.FINE)) {
+                    HttpBase.logger.fine("Attempt #" + attempts + " to send message " + message + " to geo group " + geoGroupId
                                          );
                 }
 
@@ -829,7 +829,7 @@ namespace com.bratelix.prinelor.server {
                             );
                 if (tryAgain != 0) {
                     int sleepTime;
-                    sleepTime = delay / 2 + ai.nextInt(delay);
+                    sleepTime = delay / 2 + random.nextInt(delay);
                     sleep(sleepTime);
                     if (2 * delay < MAX_BACKOFF_DELAY) {
                         delay *= 2;
@@ -872,8 +872,8 @@ namespace com.bratelix.prinelor.server {
             result = (global::com.bratelix.prinelor.server.Result) null;
             for (attempts = 0, backoff = BACKOFF_INITIAL_DELAY, tryAgain = 1; tryAgain != 0;) {
                 attempts++;
-                if (HttpBase.ao.isLoggable(java.util.logging.Level.FINE)) {
-                    HttpBase.ao.fine("Attempt #" + attempts + " to send message " + message + " to regIds " + registrationId
+                if (HttpBase.logger.isLoggable(java.util.logging.Level.FINE)) {
+                    HttpBase.logger.fine("Attempt #" + attempts + " to send message " + message + " to regIds " + registrationId
                                          );
                 }
 
@@ -882,7 +882,7 @@ namespace com.bratelix.prinelor.server {
                             );
                 if (tryAgain != 0) {
                     int sleepTime;
-                    sleepTime = backoff / 2 + ai.nextInt(backoff);
+                    sleepTime = backoff / 2 + random.nextInt(backoff);
                     sleep(sleepTime);
                     if (2 * backoff < MAX_BACKOFF_DELAY) {
                         backoff *= 2;
@@ -914,7 +914,7 @@ namespace com.bratelix.prinelor.server {
             // An empty list makes no request and returns a Success result, so the caller cannot
             // tell it apart from a batch the server accepted.
             if (messages.isEmpty()) {
-                HttpBase.ao.log(java.util.logging.Level.WARNING, "Empty message, returned. Remote server " + remoteHost + "(" + remoteIp + ")");
+                HttpBase.logger.log(java.util.logging.Level.WARNING, "Empty message, returned. Remote server " + remoteHost + "(" + remoteIp + ")");
                 return new global::com.bratelix.prinelor.server.Result.Builder().errorCode(global::com.bratelix.push.sdk.ErrorCode.Success
                                                                        ).build();
             }
@@ -941,8 +941,8 @@ namespace com.bratelix.prinelor.server {
             result = (global::com.bratelix.prinelor.server.Result) null;
             for (attempts = 0, backoff = BACKOFF_INITIAL_DELAY, tryAgain = 1; tryAgain != 0;) {
                 attempts++;
-                if (HttpBase.ao.isLoggable(java.util.logging.Level.FINE)) {
-                    HttpBase.ao.fine("Attempt #" + attempts + " to send messages " + messages.size());
+                if (HttpBase.logger.isLoggable(java.util.logging.Level.FINE)) {
+                    HttpBase.logger.fine("Attempt #" + attempts + " to send messages " + messages.size());
                 }
 
                 result = this.sendMessage((global::com.bratelix.prinelor.server.Constants.RequestPath) path, requestBody);
@@ -956,7 +956,7 @@ namespace com.bratelix.prinelor.server {
                     // The sleep is drawn from [backoff/2, backoff/2 + backoff - 1] milliseconds,
                     // because nextInt(backoff) yields 0 to backoff - 1. For a backoff of 1000 that
                     // is 500 to 1499.
-                    sleepTime = backoff / 2 + ai.nextInt(backoff);
+                    sleepTime = backoff / 2 + random.nextInt(backoff);
                     sleep(sleepTime);
                     // The backoff doubles only while the doubled value stays below
                     // MAX_BACKOFF_DELAY. After that it stays fixed, so the sleep stops growing

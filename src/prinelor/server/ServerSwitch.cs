@@ -515,7 +515,7 @@ namespace com.bratelix.prinelor.server {
                     // The sleep is randomized between half and one and a half times the current
                     // backoff so that concurrent clients spread out. For example, a backoff of
                     // 1000 sleeps between 500 and 1499 ms.
-                    int sleepTime = backoff / 2 + this.ai.nextInt(backoff);
+                    int sleepTime = backoff / 2 + this.random.nextInt(backoff);
                     this.sleep(sleepTime);
                     // Doubling stops once the next value would reach MAX_BACKOFF_DELAY, so the
                     // backoff stays below that cap.
