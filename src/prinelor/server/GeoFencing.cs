@@ -37,50 +37,50 @@ namespace com.bratelix.prinelor.server
 			// body is built once and reused unchanged on every attempt.
 			java.lang.StringBuilder stringBuilder = HttpBase.newBody("restricted_package_name", java.net.URLEncoder.encode(packageName, UTF8));
 			HttpBase.addParameter(stringBuilder, "geo_group_name", java.net.URLEncoder.encode(groupName, UTF8));
-			int num = 0;
-			int num2 = BACKOFF_INITIAL_DELAY;
-			string text2;
-			bool flag;
+			int attempt = 0;
+			int backoff = BACKOFF_INITIAL_DELAY;
+			string result;
+			bool tryAgain;
 			do
 			{
-				num++;
+				attempt++;
 				// The level check skips building the message string when fine logging is off.
 				if (logger.isLoggable(java.util.logging.Level.FINE))
 				{
-					logger.fine("Attempt #" + num + " to create feo fencing group!");
+					logger.fine("Attempt #" + attempt + " to create feo fencing group!");
 				}
-				text2 = createGeoFencingGroupNoRetry(stringBuilder.ToString());
+				result = createGeoFencingGroupNoRetry(stringBuilder.ToString());
 				// Keep retrying only on a null result. Any non-null body ends the loop at once,
 				// even one that reports a failure from the server. The count check allows at most
 				// retries + 1 attempts. A retries value of zero or less still makes exactly one
 				// attempt, because the loop runs its body before testing.
-				flag = text2 == null && num <= retries;
-				if (flag)
+				tryAgain = result == null && attempt <= retries;
+				if (tryAgain)
 				{
 					// The pause is half the current delay plus a random amount below the full
 					// delay, so it falls in [d/2, 3d/2). With d = 1000 it lies between 500 and
 					// 1499. The random part keeps many clients that failed together from retrying
 					// in step.
-					int num3 = (num2 >> 1) + random.nextInt(num2);
-					sleep(num3);
+					int sleepTime = (backoff >> 1) + random.nextInt(backoff);
+					sleep(sleepTime);
 					// The delay doubles only while the doubled value stays below
 					// MAX_BACKOFF_DELAY, so it stops at the last power-of-two step under that cap.
 					// With an initial 1000 and a cap of 5000, the delays run 1000, 2000, 4000,
 					// 4000, and so on.
-					if (2 * num2 < MAX_BACKOFF_DELAY)
+					if (2 * backoff < MAX_BACKOFF_DELAY)
 					{
-						num2 *= 2;
+						backoff *= 2;
 					}
 				}
 			}
-			while (flag);
+			while (tryAgain);
 			// A null here means every attempt failed. The attempt count is passed on so the thrown
 			// error can report how many tries were made.
-			if (text2 == null)
+			if (result == null)
 			{
-				throw exception(num);
+				throw exception(attempt);
 			}
-			return text2;
+			return result;
 		}
 		
 		/// <summary>
@@ -91,35 +91,35 @@ namespace com.bratelix.prinelor.server
 		{
 			java.lang.StringBuilder stringBuilder = HttpBase.newBody("restricted_package_name", java.net.URLEncoder.encode(packageName, UTF8));
 			HttpBase.addParameter(stringBuilder, "geo_group_id", java.net.URLEncoder.encode(groupId, UTF8));
-			int num = 0;
-			int num2 = BACKOFF_INITIAL_DELAY;
-			string text2;
-			bool flag;
+			int attempt = 0;
+			int backoff = BACKOFF_INITIAL_DELAY;
+			string result;
+			bool tryAgain;
 			do
 			{
-				num++;
+				attempt++;
 				if (logger.isLoggable(java.util.logging.Level.FINE))
 				{
-					logger.fine("Attempt #" + num + " to delete feo fencing group!");
+					logger.fine("Attempt #" + attempt + " to delete feo fencing group!");
 				}
-				text2 = deleteGeoFencingGroupNoRetry(stringBuilder.ToString());
-				flag = text2 == null && num <= retries;
-				if (flag)
+				result = deleteGeoFencingGroupNoRetry(stringBuilder.ToString());
+				tryAgain = result == null && attempt <= retries;
+				if (tryAgain)
 				{
-					int num3 = (num2 >> 1) + random.nextInt(num2);
-					sleep(num3);
-					if (2 * num2 < MAX_BACKOFF_DELAY)
+					int sleepTime = (backoff >> 1) + random.nextInt(backoff);
+					sleep(sleepTime);
+					if (2 * backoff < MAX_BACKOFF_DELAY)
 					{
-						num2 *= 2;
+						backoff *= 2;
 					}
 				}
 			}
-			while (flag);
-			if (text2 == null)
+			while (tryAgain);
+			if (result == null)
 			{
-				throw exception(num);
+				throw exception(attempt);
 			}
-			return text2;
+			return result;
 		}
 		
 		/// <summary>
@@ -131,35 +131,35 @@ namespace com.bratelix.prinelor.server
 			java.lang.StringBuilder stringBuilder = HttpBase.newBody("restricted_package_name", java.net.URLEncoder.encode(packageName, UTF8));
 			HttpBase.addParameter(stringBuilder, "geo_group_id", java.net.URLEncoder.encode(groupId, UTF8));
 			HttpBase.addParameter(stringBuilder, "geo_group_name", java.net.URLEncoder.encode(groupName, UTF8));
-			int num = 0;
-			int num2 = BACKOFF_INITIAL_DELAY;
-			string text2;
-			bool flag;
+			int attempt = 0;
+			int backoff = BACKOFF_INITIAL_DELAY;
+			string result;
+			bool tryAgain;
 			do
 			{
-				num++;
+				attempt++;
 				if (logger.isLoggable(java.util.logging.Level.FINE))
 				{
-					logger.fine("Attempt #" + num + " to rename feo fencing group!");
+					logger.fine("Attempt #" + attempt + " to rename feo fencing group!");
 				}
-				text2 = renameGeoFencingGroupNoRetry(stringBuilder.ToString());
-				flag = text2 == null && num <= retries;
-				if (flag)
+				result = renameGeoFencingGroupNoRetry(stringBuilder.ToString());
+				tryAgain = result == null && attempt <= retries;
+				if (tryAgain)
 				{
-					int num3 = (num2 >> 1) + random.nextInt(num2);
-					sleep(num3);
-					if (2 * num2 < MAX_BACKOFF_DELAY)
+					int sleepTime = (backoff >> 1) + random.nextInt(backoff);
+					sleep(sleepTime);
+					if (2 * backoff < MAX_BACKOFF_DELAY)
 					{
-						num2 *= 2;
+						backoff *= 2;
 					}
 				}
 			}
-			while (flag);
-			if (text2 == null)
+			while (tryAgain);
+			if (result == null)
 			{
-				throw exception(num);
+				throw exception(attempt);
 			}
-			return text2;
+			return result;
 		}
 		
 		/// <summary>
@@ -169,35 +169,35 @@ namespace com.bratelix.prinelor.server
 		{
 			java.lang.StringBuilder stringBuilder = HttpBase.newBody("restricted_package_name", java.net.URLEncoder.encode(packageName, UTF8));
 			HttpBase.addParameter(stringBuilder, "geo_group_id", java.net.URLEncoder.encode(groupId, UTF8));
-			int num = 0;
-			int num2 = BACKOFF_INITIAL_DELAY;
-			string text2;
-			bool flag;
+			int attempt = 0;
+			int backoff = BACKOFF_INITIAL_DELAY;
+			string result;
+			bool tryAgain;
 			do
 			{
-				num++;
+				attempt++;
 				if (logger.isLoggable(java.util.logging.Level.FINE))
 				{
-					logger.fine("Attempt #" + num + " to register feo fencing group!");
+					logger.fine("Attempt #" + attempt + " to register feo fencing group!");
 				}
-				text2 = registerGeoFencingGroupNoRetry(stringBuilder.ToString());
-				flag = text2 == null && num <= retries;
-				if (flag)
+				result = registerGeoFencingGroupNoRetry(stringBuilder.ToString());
+				tryAgain = result == null && attempt <= retries;
+				if (tryAgain)
 				{
-					int num3 = (num2 >> 1) + random.nextInt(num2);
-					sleep(num3);
-					if (2 * num2 < MAX_BACKOFF_DELAY)
+					int sleepTime = (backoff >> 1) + random.nextInt(backoff);
+					sleep(sleepTime);
+					if (2 * backoff < MAX_BACKOFF_DELAY)
 					{
-						num2 *= 2;
+						backoff *= 2;
 					}
 				}
 			}
-			while (flag);
-			if (text2 == null)
+			while (tryAgain);
+			if (result == null)
 			{
-				throw exception(num);
+				throw exception(attempt);
 			}
-			return text2;
+			return result;
 		}
 		
 		/// <summary>
@@ -210,35 +210,35 @@ namespace com.bratelix.prinelor.server
 			HttpBase.addParameter(stringBuilder, "geo_group_id", java.net.URLEncoder.encode(groupId, UTF8));
 			HttpBase.addParameter(stringBuilder, "geo_group_fencings_circles", java.net.URLEncoder.encode(circles, UTF8));
 			HttpBase.addParameter(stringBuilder, "geo_loc_provider", java.net.URLEncoder.encode(coordinateProvider, UTF8));
-			int num = 0;
-			int num2 = BACKOFF_INITIAL_DELAY;
-			string text2;
-			bool flag;
+			int attempt = 0;
+			int backoff = BACKOFF_INITIAL_DELAY;
+			string result;
+			bool tryAgain;
 			do
 			{
-				num++;
+				attempt++;
 				if (logger.isLoggable(java.util.logging.Level.FINE))
 				{
-					logger.fine("Attempt #" + num + " to add feo fencing to group!");
+					logger.fine("Attempt #" + attempt + " to add feo fencing to group!");
 				}
-				text2 = addGeoFencingToGroupNoRetry(stringBuilder.ToString());
-				flag = text2 == null && num <= retries;
-				if (flag)
+				result = addGeoFencingToGroupNoRetry(stringBuilder.ToString());
+				tryAgain = result == null && attempt <= retries;
+				if (tryAgain)
 				{
-					int num3 = (num2 >> 1) + random.nextInt(num2);
-					sleep(num3);
-					if (2 * num2 < MAX_BACKOFF_DELAY)
+					int sleepTime = (backoff >> 1) + random.nextInt(backoff);
+					sleep(sleepTime);
+					if (2 * backoff < MAX_BACKOFF_DELAY)
 					{
-						num2 *= 2;
+						backoff *= 2;
 					}
 				}
 			}
-			while (flag);
-			if (text2 == null)
+			while (tryAgain);
+			if (result == null)
 			{
-				throw exception(num);
+				throw exception(attempt);
 			}
-			return text2;
+			return result;
 		}
 		
 		/// <summary>
@@ -249,35 +249,35 @@ namespace com.bratelix.prinelor.server
 			java.lang.StringBuilder stringBuilder = HttpBase.newBody("restricted_package_name", java.net.URLEncoder.encode(packageName, UTF8));
 			HttpBase.addParameter(stringBuilder, "geo_group_id", java.net.URLEncoder.encode(groupId, UTF8));
 			HttpBase.addParameter(stringBuilder, "geo_id", java.net.URLEncoder.encode(geoId, UTF8));
-			int num = 0;
-			int num2 = BACKOFF_INITIAL_DELAY;
-			string text2;
-			bool flag;
+			int attempt = 0;
+			int backoff = BACKOFF_INITIAL_DELAY;
+			string result;
+			bool tryAgain;
 			do
 			{
-				num++;
+				attempt++;
 				if (logger.isLoggable(java.util.logging.Level.FINE))
 				{
-					logger.fine("Attempt #" + num + " to remove feo fencing from group!");
+					logger.fine("Attempt #" + attempt + " to remove feo fencing from group!");
 				}
-				text2 = removeGeoFencingFromGroupNoRetry(stringBuilder.ToString());
-				flag = text2 == null && num <= retries;
-				if (flag)
+				result = removeGeoFencingFromGroupNoRetry(stringBuilder.ToString());
+				tryAgain = result == null && attempt <= retries;
+				if (tryAgain)
 				{
-					int num3 = (num2 >> 1) + random.nextInt(num2);
-					sleep(num3);
-					if (2 * num2 < MAX_BACKOFF_DELAY)
+					int sleepTime = (backoff >> 1) + random.nextInt(backoff);
+					sleep(sleepTime);
+					if (2 * backoff < MAX_BACKOFF_DELAY)
 					{
-						num2 *= 2;
+						backoff *= 2;
 					}
 				}
 			}
-			while (flag);
-			if (text2 == null)
+			while (tryAgain);
+			if (result == null)
 			{
-				throw exception(num);
+				throw exception(attempt);
 			}
-			return text2;
+			return result;
 		}
 		
 		/// <summary>
@@ -287,35 +287,35 @@ namespace com.bratelix.prinelor.server
 		{
 			java.lang.StringBuilder stringBuilder = HttpBase.newBody("restricted_package_name", java.net.URLEncoder.encode(packageName, UTF8));
 			HttpBase.addParameter(stringBuilder, "geo_group_id", java.net.URLEncoder.encode(groupId, UTF8));
-			int num = 0;
-			int num2 = BACKOFF_INITIAL_DELAY;
-			string text2;
-			bool flag;
+			int attempt = 0;
+			int backoff = BACKOFF_INITIAL_DELAY;
+			string result;
+			bool tryAgain;
 			do
 			{
-				num++;
+				attempt++;
 				if (logger.isLoggable(java.util.logging.Level.FINE))
 				{
-					logger.fine("Attempt #" + num + " to get all feo fencings from group!");
+					logger.fine("Attempt #" + attempt + " to get all feo fencings from group!");
 				}
-				text2 = queryAllGeoFencingInGroupNoRetry(stringBuilder.ToString());
-				flag = text2 == null && num <= retries;
-				if (flag)
+				result = queryAllGeoFencingInGroupNoRetry(stringBuilder.ToString());
+				tryAgain = result == null && attempt <= retries;
+				if (tryAgain)
 				{
-					int num3 = (num2 >> 1) + random.nextInt(num2);
-					sleep(num3);
-					if (2 * num2 < MAX_BACKOFF_DELAY)
+					int sleepTime = (backoff >> 1) + random.nextInt(backoff);
+					sleep(sleepTime);
+					if (2 * backoff < MAX_BACKOFF_DELAY)
 					{
-						num2 *= 2;
+						backoff *= 2;
 					}
 				}
 			}
-			while (flag);
-			if (text2 == null)
+			while (tryAgain);
+			if (result == null)
 			{
-				throw exception(num);
+				throw exception(attempt);
 			}
-			return text2;
+			return result;
 		}
 		
 		/// <summary>
@@ -324,36 +324,36 @@ namespace com.bratelix.prinelor.server
 		/// </summary>
 		public virtual string queryAllGeoFencingGroupByAppId(string packageName, int retries)
 		{
-			string text = HttpBase.newBody("restricted_package_name", java.net.URLEncoder.encode(packageName, UTF8)).ToString();
-			int num = 0;
-			int num2 = BACKOFF_INITIAL_DELAY;
-			string text2;
-			bool flag;
+			string body = HttpBase.newBody("restricted_package_name", java.net.URLEncoder.encode(packageName, UTF8)).ToString();
+			int attempt = 0;
+			int backoff = BACKOFF_INITIAL_DELAY;
+			string result;
+			bool tryAgain;
 			do
 			{
-				num++;
+				attempt++;
 				if (logger.isLoggable(java.util.logging.Level.FINE))
 				{
-					logger.fine("Attempt #" + num + " to get all geo fencing groups by appId!");
+					logger.fine("Attempt #" + attempt + " to get all geo fencing groups by appId!");
 				}
-				text2 = queryAllGeoFencingGroupByAppIdNoRetry(text);
-				flag = text2 == null && num <= retries;
-				if (flag)
+				result = queryAllGeoFencingGroupByAppIdNoRetry(body);
+				tryAgain = result == null && attempt <= retries;
+				if (tryAgain)
 				{
-					int num3 = (num2 >> 1) + random.nextInt(num2);
-					sleep(num3);
-					if (2 * num2 < MAX_BACKOFF_DELAY)
+					int sleepTime = (backoff >> 1) + random.nextInt(backoff);
+					sleep(sleepTime);
+					if (2 * backoff < MAX_BACKOFF_DELAY)
 					{
-						num2 *= 2;
+						backoff *= 2;
 					}
 				}
 			}
-			while (flag);
-			if (text2 == null)
+			while (tryAgain);
+			if (result == null)
 			{
-				throw exception(num);
+				throw exception(attempt);
 			}
-			return text2;
+			return result;
 		}
 		
 		/// <summary>
@@ -371,35 +371,35 @@ namespace com.bratelix.prinelor.server
 			HttpBase.addParameter(stringBuilder, "geo_name", java.net.URLEncoder.encode(name, UTF8));
 			// A null coordinateProvider throws here, before any request is made.
 			HttpBase.addParameter(stringBuilder, "coordinate_provider", java.net.URLEncoder.encode(coordinateProvider.name(), UTF8));
-			int num = 0;
-			int num2 = BACKOFF_INITIAL_DELAY;
-			string text2;
-			bool flag;
+			int attempt = 0;
+			int backoff = BACKOFF_INITIAL_DELAY;
+			string result;
+			bool tryAgain;
 			do
 			{
-				num++;
+				attempt++;
 				if (logger.isLoggable(java.util.logging.Level.FINE))
 				{
-					logger.fine("Attempt #" + num + " to create feo fencing!");
+					logger.fine("Attempt #" + attempt + " to create feo fencing!");
 				}
-				text2 = createGeoFencingNoRetry(stringBuilder.ToString());
-				flag = text2 == null && num <= retries;
-				if (flag)
+				result = createGeoFencingNoRetry(stringBuilder.ToString());
+				tryAgain = result == null && attempt <= retries;
+				if (tryAgain)
 				{
-					int num3 = (num2 >> 1) + random.nextInt(num2);
-					sleep(num3);
-					if (2 * num2 < MAX_BACKOFF_DELAY)
+					int sleepTime = (backoff >> 1) + random.nextInt(backoff);
+					sleep(sleepTime);
+					if (2 * backoff < MAX_BACKOFF_DELAY)
 					{
-						num2 *= 2;
+						backoff *= 2;
 					}
 				}
 			}
-			while (flag);
-			if (text2 == null)
+			while (tryAgain);
+			if (result == null)
 			{
-				throw exception(num);
+				throw exception(attempt);
 			}
-			return text2;
+			return result;
 		}
 		
 		/// <summary>
@@ -410,35 +410,35 @@ namespace com.bratelix.prinelor.server
 			java.lang.StringBuilder stringBuilder = HttpBase.newBody("restricted_package_name", java.net.URLEncoder.encode(packageName, UTF8));
 			HttpBase.addParameter(stringBuilder, "geo_group_id", java.net.URLEncoder.encode(groupId, UTF8));
 			HttpBase.addParameter(stringBuilder, "geo_id", java.net.URLEncoder.encode(geoId, UTF8));
-			int num = 0;
-			int num2 = BACKOFF_INITIAL_DELAY;
-			string text2;
-			bool flag;
+			int attempt = 0;
+			int backoff = BACKOFF_INITIAL_DELAY;
+			string result;
+			bool tryAgain;
 			do
 			{
-				num++;
+				attempt++;
 				if (logger.isLoggable(java.util.logging.Level.FINE))
 				{
-					logger.fine("Attempt #" + num + " to delete geo fencing!");
+					logger.fine("Attempt #" + attempt + " to delete geo fencing!");
 				}
-				text2 = deleteGeoFencingNoRetry(stringBuilder.ToString());
-				flag = text2 == null && num <= retries;
-				if (flag)
+				result = deleteGeoFencingNoRetry(stringBuilder.ToString());
+				tryAgain = result == null && attempt <= retries;
+				if (tryAgain)
 				{
-					int num3 = (num2 >> 1) + random.nextInt(num2);
-					sleep(num3);
-					if (2 * num2 < MAX_BACKOFF_DELAY)
+					int sleepTime = (backoff >> 1) + random.nextInt(backoff);
+					sleep(sleepTime);
+					if (2 * backoff < MAX_BACKOFF_DELAY)
 					{
-						num2 *= 2;
+						backoff *= 2;
 					}
 				}
 			}
-			while (flag);
-			if (text2 == null)
+			while (tryAgain);
+			if (result == null)
 			{
-				throw exception(num);
+				throw exception(attempt);
 			}
-			return text2;
+			return result;
 		}
 		
 		/// <summary>
@@ -449,35 +449,35 @@ namespace com.bratelix.prinelor.server
 			java.lang.StringBuilder stringBuilder = HttpBase.newBody("restricted_package_name", java.net.URLEncoder.encode(packageName, UTF8));
 			HttpBase.addParameter(stringBuilder, "geo_group_id", java.net.URLEncoder.encode(groupId, UTF8));
 			HttpBase.addParameter(stringBuilder, "geo_id", java.net.URLEncoder.encode(geoId, UTF8));
-			int num = 0;
-			int num2 = BACKOFF_INITIAL_DELAY;
-			string text2;
-			bool flag;
+			int attempt = 0;
+			int backoff = BACKOFF_INITIAL_DELAY;
+			string result;
+			bool tryAgain;
 			do
 			{
-				num++;
+				attempt++;
 				if (logger.isLoggable(java.util.logging.Level.FINE))
 				{
-					logger.fine("Attempt #" + num + " to register geo fencing!");
+					logger.fine("Attempt #" + attempt + " to register geo fencing!");
 				}
-				text2 = registerGeoFencingNoRetry(stringBuilder.ToString());
-				flag = text2 == null && num <= retries;
-				if (flag)
+				result = registerGeoFencingNoRetry(stringBuilder.ToString());
+				tryAgain = result == null && attempt <= retries;
+				if (tryAgain)
 				{
-					int num3 = (num2 >> 1) + random.nextInt(num2);
-					sleep(num3);
-					if (2 * num2 < MAX_BACKOFF_DELAY)
+					int sleepTime = (backoff >> 1) + random.nextInt(backoff);
+					sleep(sleepTime);
+					if (2 * backoff < MAX_BACKOFF_DELAY)
 					{
-						num2 *= 2;
+						backoff *= 2;
 					}
 				}
 			}
-			while (flag);
-			if (text2 == null)
+			while (tryAgain);
+			if (result == null)
 			{
-				throw exception(num);
+				throw exception(attempt);
 			}
-			return text2;
+			return result;
 		}
 		
 		/// <summary>
@@ -493,35 +493,35 @@ namespace com.bratelix.prinelor.server
 			HttpBase.addParameter(stringBuilder, "radius", java.net.URLEncoder.encode(java.lang.Double.toString(radius), UTF8));
 			HttpBase.addParameter(stringBuilder, "geo_name", java.net.URLEncoder.encode(name, UTF8));
 			HttpBase.addParameter(stringBuilder, "coordinate_provider", java.net.URLEncoder.encode(coordinateProvider.name(), UTF8));
-			int num = 0;
-			int num2 = BACKOFF_INITIAL_DELAY;
-			string text2;
-			bool flag;
+			int attempt = 0;
+			int backoff = BACKOFF_INITIAL_DELAY;
+			string result;
+			bool tryAgain;
 			do
 			{
-				num++;
+				attempt++;
 				if (logger.isLoggable(java.util.logging.Level.FINE))
 				{
-					logger.fine("Attempt #" + num + " to register geo fencing!");
+					logger.fine("Attempt #" + attempt + " to register geo fencing!");
 				}
-				text2 = registerGeoFencingNoRetry(stringBuilder.ToString());
-				flag = text2 == null && num <= retries;
-				if (flag)
+				result = registerGeoFencingNoRetry(stringBuilder.ToString());
+				tryAgain = result == null && attempt <= retries;
+				if (tryAgain)
 				{
-					int num3 = (num2 >> 1) + random.nextInt(num2);
-					sleep(num3);
-					if (2 * num2 < MAX_BACKOFF_DELAY)
+					int sleepTime = (backoff >> 1) + random.nextInt(backoff);
+					sleep(sleepTime);
+					if (2 * backoff < MAX_BACKOFF_DELAY)
 					{
-						num2 *= 2;
+						backoff *= 2;
 					}
 				}
 			}
-			while (flag);
-			if (text2 == null)
+			while (tryAgain);
+			if (result == null)
 			{
-				throw exception(num);
+				throw exception(attempt);
 			}
-			return text2;
+			return result;
 		}
 		
 		/// <summary>
@@ -529,38 +529,37 @@ namespace com.bratelix.prinelor.server
 		/// </summary>
 		public virtual string queryGeoFencing(string packageName, bool registeredOnly, int retries)
 		{
-			int num = registeredOnly ? 1 : 0;
 			java.lang.StringBuilder stringBuilder = HttpBase.newBody("restricted_package_name", java.net.URLEncoder.encode(packageName, UTF8));
-			HttpBase.addParameter(stringBuilder, "registered_only", java.net.URLEncoder.encode(java.lang.Boolean.toString(num != 0), UTF8));
-			int num2 = 0;
-			int num3 = BACKOFF_INITIAL_DELAY;
-			string text2;
-			int num4;
+			HttpBase.addParameter(stringBuilder, "registered_only", java.net.URLEncoder.encode(java.lang.Boolean.toString(registeredOnly), UTF8));
+			int attempt = 0;
+			int backoff = BACKOFF_INITIAL_DELAY;
+			string result;
+			bool tryAgain;
 			do
 			{
-				num2++;
+				attempt++;
 				if (logger.isLoggable(java.util.logging.Level.FINE))
 				{
-					logger.fine("Attempt #" + num2 + " to query geo fencing!");
+					logger.fine("Attempt #" + attempt + " to query geo fencing!");
 				}
-				text2 = queryGeoFencingNoRetry(stringBuilder.ToString());
-				num4 = ((text2 == null && num2 <= retries) ? 1 : 0);
-				if (num4 != 0)
+				result = queryGeoFencingNoRetry(stringBuilder.ToString());
+				tryAgain = result == null && attempt <= retries;
+				if (tryAgain)
 				{
-					int num5 = (num3 >> 1) + random.nextInt(num3);
-					sleep(num5);
-					if (2 * num3 < MAX_BACKOFF_DELAY)
+					int sleepTime = (backoff >> 1) + random.nextInt(backoff);
+					sleep(sleepTime);
+					if (2 * backoff < MAX_BACKOFF_DELAY)
 					{
-						num3 *= 2;
+						backoff *= 2;
 					}
 				}
 			}
-			while (num4 != 0);
-			if (text2 == null)
+			while (tryAgain);
+			if (result == null)
 			{
-				throw exception(num2);
+				throw exception(attempt);
 			}
-			return text2;
+			return result;
 		}
 		
 		/// <summary>
