@@ -40,7 +40,7 @@ namespace com.bratelix.prinelor.server
 			int status;
 			try
 			{
-				connection = doGet((Constants.RequestPath)Constants.PrineLorRequestPath.V1_EMQ_ACK_INFO, query);
+				connection = doGet(Constants.PrineLorRequestPath.V1_EMQ_ACK_INFO, query);
 				status = connection.getResponseCode();
 			}
 			catch (java.io.IOException e)
@@ -92,7 +92,7 @@ namespace com.bratelix.prinelor.server
 			int status;
 			try
 			{
-				connection = doGet((Constants.RequestPath)Constants.PrineLorRequestPath.V1_EMQ_CLICK_INFO, query);
+				connection = doGet(Constants.PrineLorRequestPath.V1_EMQ_CLICK_INFO, query);
 				status = connection.getResponseCode();
 			}
 			catch (java.io.IOException e)
@@ -139,7 +139,7 @@ namespace com.bratelix.prinelor.server
 			int status;
 			try
 			{
-				connection = doGet((Constants.RequestPath)Constants.PrineLorRequestPath.V1_EMQ_INVALID_REGID, query);
+				connection = doGet(Constants.PrineLorRequestPath.V1_EMQ_INVALID_REGID, query);
 				status = connection.getResponseCode();
 			}
 			catch (java.io.IOException e)

@@ -36,7 +36,7 @@ namespace com.bratelix.prinelor.server
 			try
 			{
 				HttpBase.logger.fine("get from: " + Constants.PrineLorRequestPath.V1_FEEDBACK_INVALID_REGID);
-				connection = doGet((Constants.RequestPath)Constants.PrineLorRequestPath.V1_FEEDBACK_INVALID_REGID, "");
+				connection = doGet(Constants.PrineLorRequestPath.V1_FEEDBACK_INVALID_REGID, "");
 				status = connection.getResponseCode();
 			}
 			catch (java.io.IOException e)
@@ -89,7 +89,7 @@ namespace com.bratelix.prinelor.server
 			try
 			{
 				HttpBase.logger.fine("get from: " + Constants.PrineLorRequestPath.V1_FEEDBACK_INVALID_ALIAS);
-				connection = doGet((Constants.RequestPath)Constants.PrineLorRequestPath.V1_FEEDBACK_INVALID_ALIAS, "");
+				connection = doGet(Constants.PrineLorRequestPath.V1_FEEDBACK_INVALID_ALIAS, "");
 				status = connection.getResponseCode();
 			}
 			catch (java.io.IOException e)

@@ -213,20 +213,18 @@ namespace com.bratelix.prinelor.server {
         /// it.
         /// </summary>
         private global::com.bratelix.prinelor.server.Result sendHybridMessageByRegId(global::com.bratelix.prinelor.server.Message message, string regIds, bool isDebug, int retries) {
-            int isDebug1;
             global::com.bratelix.prinelor.server.Result result;
             int attempts;
             int delay;
             int tryAgain;
-            isDebug1 = isDebug ? 1 : 0;
             // This assumes getExtra() returns a map. A null extra would throw before any request
             // is made.
             message.getExtra().put("push_server_action", "hybrid_message");
-            if (isDebug1 != 0) {
+            if (isDebug) {
                 message.getExtra().put("hybrid_debug", "1");
             }
 
-            result = (global::com.bratelix.prinelor.server.Result) null;
+            result = null;
             for (attempts = 0, delay = BACKOFF_INITIAL_DELAY, tryAgain = 1; tryAgain != 0;) {
                 attempts++;
                 if (HttpBase.logger.isLoggable(java.util.logging.Level.FINE)) {
@@ -234,7 +232,7 @@ namespace com.bratelix.prinelor.server {
                 }
 
                 result = this.sendHybridMessageByRegIdNoRetry(message, regIds);
-                tryAgain = (((object) result) != null || attempts > retries ? 0 : 1
+                tryAgain = (result != null || attempts > retries ? 0 : 1
                             );
                 if (tryAgain != 0) {
                     int sleepTime;
@@ -246,7 +244,7 @@ namespace com.bratelix.prinelor.server {
                 }
             }
 
-            if (((object) result) == null) {
+            if (result == null) {
                 throw exception(attempts);
             }
 
@@ -258,10 +256,8 @@ namespace com.bratelix.prinelor.server {
         /// then broadcasts it to everyone using the normal retry loop.
         /// </summary>
         public virtual global::com.bratelix.prinelor.server.Result broadcastHybridAll(global::com.bratelix.prinelor.server.Message message, bool isDebug, int retries) {
-            int isDebug1;
-            isDebug1 = isDebug ? 1 : 0;
             message.getExtra().put("push_server_action", "hybrid_message");
-            if (isDebug1 != 0) {
+            if (isDebug) {
                 message.getExtra().put("hybrid_debug", "1");
             }
 
@@ -273,7 +269,7 @@ namespace com.bratelix.prinelor.server {
             int attempts;
             int delay;
             int tryAgain;
-            result = (global::com.bratelix.prinelor.server.Result) null;
+            result = null;
             for (attempts = 0, delay = BACKOFF_INITIAL_DELAY, tryAgain = 1; tryAgain != 0;) {
                 attempts++;
                 if (HttpBase.logger.isLoggable(java.util.logging.Level.FINE)) {
@@ -281,7 +277,7 @@ namespace com.bratelix.prinelor.server {
                 }
 
                 result = this.broadcastAllNoRetry(message);
-                tryAgain = (((object) result) != null || attempts > retries ? 0 : 1
+                tryAgain = (result != null || attempts > retries ? 0 : 1
                             );
                 if (tryAgain != 0) {
                     int sleepTime;
@@ -293,7 +289,7 @@ namespace com.bratelix.prinelor.server {
                 }
             }
 
-            if (((object) result) == null) {
+            if (result == null) {
                 throw exception(attempts);
             }
 
@@ -305,7 +301,7 @@ namespace com.bratelix.prinelor.server {
             int attempts;
             int delay;
             int tryAgain;
-            result = (global::com.bratelix.prinelor.server.Result) null;
+            result = null;
             for (attempts = 0, delay = BACKOFF_INITIAL_DELAY, tryAgain = 1; tryAgain != 0;) {
                 attempts++;
                 if (HttpBase.logger.isLoggable(java.util.logging.Level.FINE)) {
@@ -313,7 +309,7 @@ namespace com.bratelix.prinelor.server {
                 }
 
                 result = this.broadcastNoRetry(message, topic);
-                tryAgain = (((object) result) != null || attempts > retries ? 0 : 1
+                tryAgain = (result != null || attempts > retries ? 0 : 1
                             );
                 if (tryAgain != 0) {
                     int sleepTime;
@@ -325,7 +321,7 @@ namespace com.bratelix.prinelor.server {
                 }
             }
 
-            if (((object) result) == null) {
+            if (result == null) {
                 throw exception(attempts);
             }
 
@@ -353,14 +349,14 @@ namespace com.bratelix.prinelor.server {
                 return this.broadcast(message, (string) topics.get(0), retries);
             }
 
-            result = (global::com.bratelix.prinelor.server.Result) null;
+            result = null;
             for (attempts = 0, delay = BACKOFF_INITIAL_DELAY, tryAgain = 1; tryAgain != 0;) {
                 attempts++;
                 // Only the first topic is logged, so the log line does not show the full topic
                 // set.
                 HttpBase.logger.fine("Attempt #" + attempts + " to broadcast message " + message + " to topic: " + (string) topics.get(0) + " op=" + topicOp.toString());
                 result = this.multiTopicBroadcastNoRetry(message, topics, topicOp);
-                tryAgain = (((object) result) != null || attempts > retries ? 0 : 1
+                tryAgain = (result != null || attempts > retries ? 0 : 1
                             );
                 if (tryAgain != 0) {
                     int sleepTime;
@@ -372,7 +368,7 @@ namespace com.bratelix.prinelor.server {
                 }
             }
 
-            if (((object) result) == null) {
+            if (result == null) {
                 throw exception(attempts);
             }
 
@@ -441,7 +437,7 @@ namespace com.bratelix.prinelor.server {
             int attempts;
             int delay;
             int tryAgain;
-            result = (global::com.bratelix.prinelor.server.Result) null;
+            result = null;
             for (attempts = 0, delay = BACKOFF_INITIAL_DELAY, tryAgain = 1; tryAgain != 0;) {
                 attempts++;
                 if (HttpBase.logger.isLoggable(java.util.logging.Level.FINE)) {
@@ -450,7 +446,7 @@ namespace com.bratelix.prinelor.server {
                 }
 
                 result = this.sendToAliasNoRetry(message, aliases);
-                tryAgain = (((object) result) != null || attempts > retries ? 0 : 1
+                tryAgain = (result != null || attempts > retries ? 0 : 1
                             );
                 if (tryAgain != 0) {
                     int sleepTime;
@@ -462,7 +458,7 @@ namespace com.bratelix.prinelor.server {
                 }
             }
 
-            if (((object) result) == null) {
+            if (result == null) {
                 throw exception(attempts);
             }
 
@@ -474,7 +470,7 @@ namespace com.bratelix.prinelor.server {
             int attempts;
             int delay;
             int tryAgain;
-            result = (global::com.bratelix.prinelor.server.Result) null;
+            result = null;
             for (attempts = 0, delay = BACKOFF_INITIAL_DELAY, tryAgain = 1; tryAgain != 0;) {
                 attempts++;
                 if (HttpBase.logger.isLoggable(java.util.logging.Level.FINE)) {
@@ -483,7 +479,7 @@ namespace com.bratelix.prinelor.server {
                 }
 
                 result = this.sendToRegionNoRetry(message, regions);
-                tryAgain = (((object) result) != null || attempts > retries ? 0 : 1
+                tryAgain = (result != null || attempts > retries ? 0 : 1
                             );
                 if (tryAgain != 0) {
                     int sleepTime;
@@ -495,7 +491,7 @@ namespace com.bratelix.prinelor.server {
                 }
             }
 
-            if (((object) result) == null) {
+            if (result == null) {
                 throw exception(attempts);
             }
 
@@ -556,7 +552,7 @@ namespace com.bratelix.prinelor.server {
             }
 
             timeToLive = message.getTimeToLive();
-            if (((object) timeToLive) != null) {
+            if (timeToLive != null) {
                 addParameter(builder, "time_to_live", global::java.lang.Long.toString(timeToLive.longValue()));
             }
 
@@ -624,7 +620,7 @@ namespace com.bratelix.prinelor.server {
                 finalMessage = builder.toString().Substring(1);
             }
 
-            return this.sendMessage((global::com.bratelix.prinelor.server.Constants.RequestPath) path, finalMessage);
+            return this.sendMessage(path, finalMessage);
         }
 
         /// <summary>
@@ -648,7 +644,7 @@ namespace com.bratelix.prinelor.server {
             }
 
             timeToLive = message.getTimeToLive();
-            if (((object) timeToLive) != null) {
+            if (timeToLive != null) {
                 addParameter(builder, "time_to_live", global::java.lang.Long.toString(timeToLive.longValue()));
             }
 
@@ -704,7 +700,7 @@ namespace com.bratelix.prinelor.server {
                 finalMessage = builder.toString().Substring(1);
             }
 
-            return this.sendMessage((global::com.bratelix.prinelor.server.Constants.RequestPath) path, finalMessage);
+            return this.sendMessage(path, finalMessage);
         }
 
         public virtual global::com.bratelix.prinelor.server.Result sendToUserAccount(global::com.bratelix.prinelor.server.Message message, global::java.util.List userAccounts, int retries) {
@@ -712,7 +708,7 @@ namespace com.bratelix.prinelor.server {
             int attempts;
             int delay;
             int tryAgain;
-            result = (global::com.bratelix.prinelor.server.Result) null;
+            result = null;
             for (attempts = 0, delay = BACKOFF_INITIAL_DELAY, tryAgain = 1; tryAgain != 0;) {
                 attempts++;
                 if (HttpBase.logger.isLoggable(java.util.logging.Level.FINE)) {
@@ -721,7 +717,7 @@ namespace com.bratelix.prinelor.server {
                 }
 
                 result = this.sendToUserAccountNoRetry(message, userAccounts);
-                tryAgain = (((object) result) != null || attempts > retries ? 0 : 1
+                tryAgain = (result != null || attempts > retries ? 0 : 1
                             );
                 if (tryAgain != 0) {
                     int sleepTime;
@@ -733,7 +729,7 @@ namespace com.bratelix.prinelor.server {
                 }
             }
 
-            if (((object) result) == null) {
+            if (result == null) {
                 throw exception(attempts);
             }
 
@@ -759,7 +755,7 @@ namespace com.bratelix.prinelor.server {
             int attempts;
             int delay;
             int tryAgain;
-            result = (global::com.bratelix.prinelor.server.Result) null;
+            result = null;
             for (attempts = 0, delay = BACKOFF_INITIAL_DELAY, tryAgain = 1; tryAgain != 0;) {
                 attempts++;
                 if (HttpBase.logger.isLoggable(java.util.logging.Level.FINE)) {
@@ -768,7 +764,7 @@ namespace com.bratelix.prinelor.server {
                 }
 
                 result = this.sendToGeoFencingNoRetry(message, geoFencingIds, geoAction);
-                tryAgain = (((object) result) != null || attempts > retries ? 0 : 1
+                tryAgain = (result != null || attempts > retries ? 0 : 1
                             );
                 if (tryAgain != 0) {
                     int sleepTime;
@@ -780,7 +776,7 @@ namespace com.bratelix.prinelor.server {
                 }
             }
 
-            if (((object) result) == null) {
+            if (result == null) {
                 throw exception(attempts);
             }
 
@@ -796,16 +792,14 @@ namespace com.bratelix.prinelor.server {
         /// one id, since get(0) is read before the loop.
         /// </summary>
         public virtual global::com.bratelix.prinelor.server.Result sendHybridMessageByRegId(global::com.bratelix.prinelor.server.Message message, global::java.util.List regIds, bool isDebug, int retries) {
-            int isDebug1;
             global::java.lang.StringBuilder stringBuilder;
             int i;
-            isDebug1 = isDebug ? 1 : 0;
             stringBuilder = new StringBuilder((string) regIds.get(0));
             for (i = 1; i < regIds.size(); i++) {
                 stringBuilder.append(",").append((string) regIds.get(i));
             }
 
-            return this.sendHybridMessageByRegId(message, stringBuilder.toString(), isDebug1 != 0, retries);
+            return this.sendHybridMessageByRegId(message, stringBuilder.toString(), isDebug, retries);
         }
 
         /// <summary>
@@ -816,7 +810,7 @@ namespace com.bratelix.prinelor.server {
             int attempts;
             int delay;
             int tryAgain;
-            result = (global::com.bratelix.prinelor.server.Result) null;
+            result = null;
             for (attempts = 0, delay = BACKOFF_INITIAL_DELAY, tryAgain = 1; tryAgain != 0;) {
                 attempts++;
                 if (HttpBase.logger.isLoggable(java.util.logging.Level.FINE)) {
@@ -825,7 +819,7 @@ namespace com.bratelix.prinelor.server {
                 }
 
                 result = this.sendToGeoGroupNoRetry(message, geoGroupId, geoAction);
-                tryAgain = (((object) result) != null || attempts > retries ? 0 : 1
+                tryAgain = (result != null || attempts > retries ? 0 : 1
                             );
                 if (tryAgain != 0) {
                     int sleepTime;
@@ -837,7 +831,7 @@ namespace com.bratelix.prinelor.server {
                 }
             }
 
-            if (((object) result) == null) {
+            if (result == null) {
                 throw exception(attempts);
             }
 
@@ -869,7 +863,7 @@ namespace com.bratelix.prinelor.server {
             int attempts;
             int backoff;
             int tryAgain;
-            result = (global::com.bratelix.prinelor.server.Result) null;
+            result = null;
             for (attempts = 0, backoff = BACKOFF_INITIAL_DELAY, tryAgain = 1; tryAgain != 0;) {
                 attempts++;
                 if (HttpBase.logger.isLoggable(java.util.logging.Level.FINE)) {
@@ -878,7 +872,7 @@ namespace com.bratelix.prinelor.server {
                 }
 
                 result = this.sendNoRetry(message, registrationId);
-                tryAgain = (((object) result) != null || attempts > retries ? 0 : 1
+                tryAgain = (result != null || attempts > retries ? 0 : 1
                             );
                 if (tryAgain != 0) {
                     int sleepTime;
@@ -890,7 +884,7 @@ namespace com.bratelix.prinelor.server {
                 }
             }
 
-            if (((object) result) == null) {
+            if (result == null) {
                 throw exception(attempts);
             }
 
@@ -919,11 +913,11 @@ namespace com.bratelix.prinelor.server {
                                                                        ).build();
             }
 
-            if (((global::com.bratelix.prinelor.server.TargetedMessage) messages.get(0)).getTargetType() == 2)
+            if (((global::com.bratelix.prinelor.server.TargetedMessage) messages.get(0)).getTargetType() == global::com.bratelix.prinelor.server.TargetedMessage.TARGET_TYPE_ALIAS)
             {
                 path = global::com.bratelix.prinelor.server.Constants.PrineLorRequestPath.V2_SEND_MULTI_MESSAGE_WITH_ALIAS;
             } else {
-                if (((global::com.bratelix.prinelor.server.TargetedMessage) messages.get(0)).getTargetType() == 3)
+                if (((global::com.bratelix.prinelor.server.TargetedMessage) messages.get(0)).getTargetType() == global::com.bratelix.prinelor.server.TargetedMessage.TARGET_TYPE_USER_ACCOUNT)
                 {
                     path = global::com.bratelix.prinelor.server.Constants.PrineLorRequestPath.V2_SEND_MULTI_MESSAGE_WITH_ACCOUNT;
                 } else {
@@ -938,18 +932,18 @@ namespace com.bratelix.prinelor.server {
             // "time_to_send=0".
             addParameter(builder, "time_to_send", global::java.lang.Long.toString(timeToSend));
             requestBody = builder.toString();
-            result = (global::com.bratelix.prinelor.server.Result) null;
+            result = null;
             for (attempts = 0, backoff = BACKOFF_INITIAL_DELAY, tryAgain = 1; tryAgain != 0;) {
                 attempts++;
                 if (HttpBase.logger.isLoggable(java.util.logging.Level.FINE)) {
                     HttpBase.logger.fine("Attempt #" + attempts + " to send messages " + messages.size());
                 }
 
-                result = this.sendMessage((global::com.bratelix.prinelor.server.Constants.RequestPath) path, requestBody);
+                result = this.sendMessage(path, requestBody);
                 // The loop makes at most retries + 1 attempts: it stops once a result is non-null
                 // or once attempts exceeds retries. With retries = 2 there are three attempts and
                 // two sleeps.
-                tryAgain = (((object) result) != null || attempts > retries ? 0 : 1
+                tryAgain = (result != null || attempts > retries ? 0 : 1
                             );
                 if (tryAgain != 0) {
                     int sleepTime;
@@ -967,7 +961,7 @@ namespace com.bratelix.prinelor.server {
                 }
             }
 
-            if (((object) result) == null) {
+            if (result == null) {
                 throw exception(attempts);
             }
 
@@ -1007,7 +1001,7 @@ namespace com.bratelix.prinelor.server {
         /// </summary>
         private global::com.bratelix.prinelor.server.Result execScheduleJobNoRetry
             (global::com.bratelix.prinelor.server.Constants.PrineLorRequestPath path, global::java.lang.StringBuilder builder) {
-            return this.sendMessage((global::com.bratelix.prinelor.server.Constants.RequestPath) path, builder.toString());
+            return this.sendMessage(path, builder.toString());
         }
 
         public virtual global::com.bratelix.prinelor.server.Result broadcastHybridAll(global::com.bratelix.prinelor.server.Message message, int retries) {

@@ -429,7 +429,7 @@ namespace com.bratelix.prinelor.server {
             try
             {
                 statsLogger.fine(new global::java.lang.StringBuilder().append("get from: ").append((object)com.bratelix.prinelor.server.Constants.PrineLorRequestPath.V1_GET_MESSAGE_COUNTERS).toString());
-                conn = this.doGet((global::com.bratelix.prinelor.server.Constants.RequestPath)com.bratelix.prinelor.server.Constants.PrineLorRequestPath.V1_GET_MESSAGE_COUNTERS, body);
+                conn = this.doGet(com.bratelix.prinelor.server.Constants.PrineLorRequestPath.V1_GET_MESSAGE_COUNTERS, body);
                 status = conn.getResponseCode();
             }
             catch (global::java.io.IOException e)
