@@ -188,7 +188,7 @@ namespace com.bratelix.prinelor.server {
         
         private volatile bool inited;
         private long lastRefreshTime;
-        private const long REFRESH_SERVER_HOST_INTERVAL = 300000L /*0x493E0*/;
+        private const long REFRESH_SERVER_HOST_INTERVAL = 300000L;
         private static global::com.bratelix.prinelor.server.ServerSwitch INSTANCE;
         private static global::java.util.Random random;
         
@@ -260,13 +260,13 @@ namespace com.bratelix.prinelor.server {
         [global::IKVM.Attributes.LineNumberTableAttribute(new byte[] {
             159, 181, 105, 108, 104, 98, 120, 110, 102, 108, 165, 191, 54, 2, 97, 136, 
             107, 125, 118, 20, 232, 70, 228, 46, 235, 84, 103, 107, 103})]
-        internal virtual void initialize(string safeList) {
+        internal virtual void initialize(string hostList) {
             // Reloads happen at most once per refresh interval after the first successful call;
             // calls inside that window return without parsing the list. The method is
             // synchronized, so only one reload runs at a time.
             if (!this.needRefreshHostList())
                 return;
-            string[] hosts = global::java.lang.String.instancehelper_split(safeList, ",");
+            string[] hosts = global::java.lang.String.instancehelper_split(hostList, ",");
             global::com.bratelix.prinelor.server.ServerSwitch.Server[] newServers = new global::com.bratelix.prinelor.server.ServerSwitch.Server[hosts.Length];
             int index = 0;
             int length = hosts.Length;
@@ -321,13 +321,13 @@ namespace com.bratelix.prinelor.server {
         internal virtual bool needRefreshHostList() {
             // The list is stale when it has never been loaded, or when 300000 ms (five minutes)
             // have passed since the last load.
-            return !this.inited || global::java.lang.System.currentTimeMillis() - this.lastRefreshTime >= 300000L /*0x493E0*/;
+            return !this.inited || global::java.lang.System.currentTimeMillis() - this.lastRefreshTime >= REFRESH_SERVER_HOST_INTERVAL;
         }
         
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [global::IKVM.Attributes.LineNumberTableAttribute(141)]
-        internal static string buildFullRequestURL(global::com.bratelix.prinelor.server.ServerSwitch.Server serverSwitch, global::com.bratelix.prinelor.server.Constants.RequestPath path) {
-            return new global::java.lang.StringBuilder().append(com.bratelix.prinelor.server.Constants.HTTP_PROTOCOL).append("://").append(serverSwitch.getHost()).append(path.getPath()).toString();
+        internal static string buildFullRequestURL(global::com.bratelix.prinelor.server.ServerSwitch.Server server, global::com.bratelix.prinelor.server.Constants.RequestPath path) {
+            return new global::java.lang.StringBuilder().append(com.bratelix.prinelor.server.Constants.HTTP_PROTOCOL).append("://").append(server.getHost()).append(path.getPath()).toString();
         }
         
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
