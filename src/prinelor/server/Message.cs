@@ -253,9 +253,9 @@ namespace com.bratelix.prinelor.server
                 java.util.Iterator extraIt = extra.entrySet().iterator();
                 while (extraIt.hasNext())
                 {
-                    java.util.Map.Entry entry = (java.util.Map.Entry)(object)extraIt.next();
-                    buffer.append("extra.").append((string)(object)entry.getKey()).append("=")
-                        .append((string)(object)entry.getValue()).append(", ");
+                    java.util.Map.Entry entry = (java.util.Map.Entry)extraIt.next();
+                    buffer.append("extra.").append((string)entry.getKey()).append("=")
+                        .append((string)entry.getValue()).append(", ");
                 }
             }
             // apsProperFields is null for messages from Builder, so it is checked first.
@@ -264,9 +264,9 @@ namespace com.bratelix.prinelor.server
                 java.util.Iterator apsIt = apsProperFields.entrySet().iterator();
                 while (apsIt.hasNext())
                 {
-                    java.util.Map.Entry entry = (java.util.Map.Entry)(object)apsIt.next();
-                    buffer.append("aps_proper_fields.").append((string)(object)entry.getKey()).append("=")
-                        .append((string)(object)entry.getValue()).append(", ");
+                    java.util.Map.Entry entry = (java.util.Map.Entry)apsIt.next();
+                    buffer.append("aps_proper_fields.").append((string)entry.getKey()).append("=")
+                        .append((string)entry.getValue()).append(", ");
                 }
             }
             // Removes the final ", "; when no field was appended the last character is "(" and
@@ -427,7 +427,7 @@ namespace com.bratelix.prinelor.server
             public Builder instantNotify(bool isInstantNotify)
             {
                 // True sets the flag to "1"; false removes the key rather than storing "0".
-                if (isInstantNotify ? true : false)
+                if (isInstantNotify)
                 {
                     extras.put("instant_notify", "1");
                 }
@@ -444,7 +444,7 @@ namespace com.bratelix.prinelor.server
             public Builder enableFlowControl(bool needFlowControl)
             {
                 // Same pattern as instantNotify: the key is present with "1" or absent.
-                if (needFlowControl ? true : false)
+                if (needFlowControl)
                 {
                     extras.put("flow_control", "1");
                 }
