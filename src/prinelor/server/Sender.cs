@@ -602,13 +602,13 @@ namespace com.bratelix.prinelor.server {
 
             apsProperFields = message.getApsProperFields();
             if (apsProperFields != null && !apsProperFields.isEmpty()) {
-                for (global::java.util.Iterator iterator_1 = apsProperFields.entrySet().iterator()
-                     ; iterator_1.hasNext();) {
-                    global::java.util.Map.Entry _entry_1;
-                    _entry_1 = (global::java.util.Map.Entry) iterator_1.next();
+                for (global::java.util.Iterator iterator = apsProperFields.entrySet().iterator()
+                     ; iterator.hasNext();) {
+                    global::java.util.Map.Entry _entry;
+                    _entry = (global::java.util.Map.Entry) iterator.next();
                     // Entries in apsProperFields are sent under the "aps_proper_fields." prefix,
                     // encoded the same way as extra.
-                    addParameter(builder, global::java.net.URLEncoder.encode(("aps_proper_fields." + (string) _entry_1.getKey()), UTF8), global::java.net.URLEncoder.encode((string) _entry_1.getValue(), UTF8));
+                    addParameter(builder, global::java.net.URLEncoder.encode(("aps_proper_fields." + (string) _entry.getKey()), UTF8), global::java.net.URLEncoder.encode((string) _entry.getValue(), UTF8));
                 }
             }
 
@@ -687,10 +687,10 @@ namespace com.bratelix.prinelor.server {
 
             apsProperFields = message.getApsProperFields();
             if (apsProperFields != null && !apsProperFields.isEmpty()) {
-                for (global::java.util.Iterator iterator_1 = apsProperFields.entrySet().iterator(); iterator_1.hasNext();) {
-                    global::java.util.Map.Entry _entry_1;
-                    _entry_1 = (global::java.util.Map.Entry) iterator_1.next();
-                    addParameter(builder, global::java.net.URLEncoder.encode("aps_proper_fields." + (string) _entry_1.getKey(), UTF8), global::java.net.URLEncoder.encode((string) _entry_1.getValue(), UTF8));
+                for (global::java.util.Iterator iterator = apsProperFields.entrySet().iterator(); iterator.hasNext();) {
+                    global::java.util.Map.Entry _entry;
+                    _entry = (global::java.util.Map.Entry) iterator.next();
+                    addParameter(builder, global::java.net.URLEncoder.encode("aps_proper_fields." + (string) _entry.getKey(), UTF8), global::java.net.URLEncoder.encode((string) _entry.getValue(), UTF8));
                 }
             }
 
